@@ -1,0 +1,71 @@
+using UnityEngine;
+using System.Collections;
+
+public class ApplyVelocityOnDrag : ExtendedTouchable {
+	
+	private bool	isWaitingEvent = false;
+	
+	private ArrayList	savedPosition;
+	
+	private float	coef = 1f;
+	
+	public void Start() {
+		savedPosition = new ArrayList();
+	}
+	
+	public override void OnTouch() {
+		isWaitingEvent = true;
+	}
+	
+	public override void OnRelease() {
+		isWaitingEvent = false;
+		
+		float lastTime = Time.time;
+		Vector2 lastPos = transform.position;
+		
+		Vector2 velocity = Vector2.zero;
+		
+		// Walks the recorded samples oldest first, summing position change over time.
+		for(int i = 0; i < 6 && i < savedPosition.Count; i += 2)
+		{
+			float currentTime = (float)savedPosition[i];
+			Vector2 currentPos = (Vector2)savedPosition[i+1];
+			
+			savedPosition.RemoveRange(0, 2);
+			
+			
+			// Samples with the same timestamp as the previous one are skipped, avoiding a division
+			// by zero.
+			if(currentTime != lastTime)
+			{
+				Vector2 direction = lastPos - currentPos;
+				float time = currentTime - lastTime;
+				
+				velocity += direction / time;
+			}
+			
+			lastPos = currentPos;
+			lastTime = currentTime;
+		}
+		
+		// Flips the summed rate and scales it down by 10.
+		velocity /= -10f;
+		
+		// Caps each component at 10; negative components are not limited.
+		rigidbody2D.velocity = Vector2.Min(velocity, new Vector2(10.0f, 10.0f));
+	}
+	
+	void Update() {
+		if(isWaitingEvent)
+		{
+			// Keeps at most four (time, position) pairs, oldest first.
+			if(savedPosition.Count > 6)
+			{
+				savedPosition.RemoveRange(0, 2);
+			}
+			
+			savedPosition.Add(Time.time); // sauvegder le temps
+			savedPosition.Add((Vector2)transform.position); // sauvegarder la position
+		}
+	}
+}

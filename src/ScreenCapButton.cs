@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class ScreenCapButton : Touchable {
+
+	public Camera cam;
+	
+	bool takeShot;
+	bool isFlashOn;
+	
+	[SerializeField]
+	SpriteRenderer flash;
+	
+	public float fadeSpeed = 1.0f;
+	public float fadeTime = 1.0f;
+	 
+	// Use this for initialization
+	void Start () {
+	
+		flash.color = new Color(1,1,1,0);
+		
+	}
+	
+	public override void OnTouch(){
+		
+		gameObject.audio.Play();
+		cam.GetComponent<Camera>().enabled =true;
+		flash.enabled =true;
+		
+		takeShot = true;
+		isFlashOn = true;
+	}
+	
+	void Update () {
+		
+		if(isFlashOn){
+			// SmoothDamp called from 0 each frame keeps giving a small value and writes the speed
+			// back into fadeSpeed.
+			float transparency = Mathf.SmoothDamp(0f, 1f , ref fadeSpeed, fadeTime);
+			flash.color = new Color(1,1,1,transparency);
+			
+			if(flash.color.a ==1f)   {
+				
+				isFlashOn = false;
+				
+			}
+		}
+	}
+	
+	/// <summary>
+	/// takeShot is never cleared here, so once pressed this stays true.
+	/// </summary>
+	public bool isButtonHit(){
+		if(takeShot)
+		{
+			return true;
+		}
+		
+		return false;
+
+		
+	}
+}

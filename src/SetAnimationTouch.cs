@@ -1,0 +1,76 @@
+using TouchScript.Gestures;
+using UnityEngine;
+
+public class SetAnimationTouch : Touchable
+{
+
+    [SerializeField]
+    private string nameAnimationTrigger="Click";
+
+    Animator pAnim;
+
+    [SerializeField]
+    private GameObject animationTarget;
+
+    /// <summary>
+    /// Toggled on every touch, even in trigger mode, so IsOpen still flips.
+    /// </summary>
+    private bool val;
+
+    public bool isTrigger = true;
+
+    public string NameAnimationTrigger
+    {
+        get { return (nameAnimationTrigger); }
+        set { nameAnimationTrigger = value; }
+    }
+
+    public GameObject AnimationTarget
+    {
+        get { return animationTarget; }
+        set { animationTarget = value; }
+    }
+
+    public bool IsOpen
+    {
+        get
+        {
+            return (val);
+        }
+    }
+
+    public override void OnTouch()
+    {
+        val = !val;
+        if (isTrigger)
+        {
+            pAnim.SetTrigger(nameAnimationTrigger);
+        }
+        else
+        {
+            // In bool mode the animator parameter follows the open state.
+            pAnim.SetBool(nameAnimationTrigger,val);
+        }
+    }
+
+    void Start()
+    {
+        if (animationTarget == null)
+            animationTarget = this.gameObject;
+        pAnim = animationTarget.GetComponent<Animator>();
+    }
+
+    void OnEnable()
+    {
+        base.OnEnable();
+        // Null before Start runs. Afterwards it reapplies the bool, because the Animator loses
+        // parameter state when disabled.
+        if (pAnim != null)
+        {
+            if (!isTrigger)
+            {
+                pAnim.SetBool(nameAnimationTrigger, val);
+            }
+        }
+    }
+}
