@@ -137,7 +137,7 @@ public class BlockSave : MonoBehaviour {
 				bool found = false;
 				foreach(Transform child in gameObject.transform)
 				{
-					if(child.name == name)
+					if(child.name == AddCloneSuffix(name))
 					{
 						go = child.gameObject;
 						found = true;

@@ -114,11 +114,13 @@ public class CarManager : VehiculeManager
 
         // Any completed challenge restores the Normal state.
         status = VehiculeStatus.Normal;
+        MiniGameData.Instance.pDatas.Clear();
 
     }
 
     public void ChallengeAborted()
     {
+        MiniGameData.Instance.pDatas.Clear();
     }
 
 }

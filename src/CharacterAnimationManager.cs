@@ -165,9 +165,6 @@ public class CharacterAnimationManager : MonoBehaviour
 		if ( Equipement != null && Equipement.name.Contains("Umbrella") )
 		{
 			animator.SetBool("HaveAnUmbrella",true);
-			// The umbrella slowdown is applied on every release, so it compounds; EquipStuff
-			// divides it back out once.
-			rigidbody2D.gravityScale *= UmbrellaGravityCoef;
 		}
 		else
 		{
@@ -345,13 +342,13 @@ public class CharacterAnimationManager : MonoBehaviour
 		if ( Equipement != null && Equipement.name.Contains("Umbrella") )
 		{
 			animator.SetBool("HaveAnUmbrella",false);
-			rigidbody2D.gravityScale *= UmbrellaGravityCoef;
+			rigidbody2D.gravityScale /= UmbrellaGravityCoef;
 		}
 
 		if ( pGO != null && pGO.name.Contains("Umbrella") )
 		{
 			animator.SetBool("HaveAnUmbrella",true);
-			rigidbody2D.gravityScale /= UmbrellaGravityCoef;
+			rigidbody2D.gravityScale *= UmbrellaGravityCoef;
 		}
 
 

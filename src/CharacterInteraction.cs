@@ -97,6 +97,9 @@ public class CharacterInteraction : MonoBehaviour
 		
 		pCharAttach.pFurniture = this;
 		CharacterAnimationManager pCharAnim = pChar.GetComponent<CharacterAnimationManager>();
+		// The character's back trigger keeps this furniture as Owner until it is grabbed out.
+		TriggerBackFromPlayer pTrigger = pChar.GetComponentInChildren<TriggerBackFromPlayer>();
+		if(pTrigger!=null) pTrigger.Owner = this;
 		if(changePosition)
 		{
 			pChar.transform.position = positionOfEvent.position;

@@ -39,8 +39,8 @@ public class DinoMiniGameLauncher : MonoBehaviour {
 
 	public void ChallengeComplet()
 	{
-		// The first data entry must be an int; it is boxed, and a different type throws here.
-		int i = (int) MiniGameData.Instance.pDatas[0];
+		// Entry 0 is the character; the letter mini-game appends the addressee code after it.
+		int i = (int) MiniGameData.Instance.pDatas[1];
 		destinataire = i; //data du nuage reçu et on le donne à la boite aux lettres.
 		mailbox.friendLetter = 1;
 

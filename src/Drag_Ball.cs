@@ -1,10 +1,7 @@
 using UnityEngine;
 
 using TouchScript.Gestures;
-using TouchScript.Gestures.Transform;
 using TouchScript.Gestures.Simple;
-using TouchScript.Examples.GestureOperation;
-using TouchScript.Examples.CameraControl;
 
 /// <summary>
 /// Drags the object while keeping the initial offset between pointer and the reference point.
@@ -20,6 +17,7 @@ public class Drag_Ball : MonoBehaviour
     void OnMouseDown()
     {
        
+        scanPos = transform.position;
         // Keeps the reference point's screen depth so the drag stays in its plane.
         screenPoint = Camera.main.WorldToScreenPoint(scanPos);
         // The offset stops the object from jumping to the pointer when the drag begins.

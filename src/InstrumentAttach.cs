@@ -10,6 +10,7 @@ public class InstrumentAttach : ObjectAttach
 
 	protected override void Start()
 	{
+		base.Start();
 		this.pbank = this.GetComponent<AudioBank>(); // ont du recovoir le pbank
         // The instrument id is looked up from the GameObject name.
         pId = (MusicalInstrument)CharacterAnimationManager.FindValue<MusicalInstrument>(name); // on recupere le nom

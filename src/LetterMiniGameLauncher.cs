@@ -33,12 +33,17 @@ public class LetterMiniGameLauncher : MiniGameLauncherTouch
        {
            s = "Home_Pango";
        }
+       StartCoroutine(LaunchLetter());
     }
 
     IEnumerator LaunchLetter()
     {
         yield return new WaitForSeconds(2);
        
+        GameObject pLetter = Instantiate(LetterToPop, popPosition.position, LetterToPop.transform.rotation) as GameObject;
+        pLetter.rigidbody2D.AddForce(Vector2.up * force, ForceMode2D.Impulse);
+        pLetter.rigidbody2D.angularVelocity = torque;
+        MiniGameData.Instance.pDatas.Clear();
     }
     
 }

@@ -49,6 +49,7 @@ public class MiniGameLauncherTouch : ExtendedTouchable
                 {
                     // The selection index for Table is passed in pDatas, and ChallengeComplet
                     // reads it back through Spawner.
+                    MiniGameData.Instance.pDatas.Clear();
                     MiniGameData.Instance.pDatas.Add(selecTable);
                     MiniGameData.Instance.StartChallenge(challengeName, gameObject);
                 }
@@ -92,11 +93,13 @@ public class MiniGameLauncherTouch : ExtendedTouchable
               else if (challengeName == "Igloo")
             {
                 StartCoroutine(IglooDisabler());
+                MiniGameData.Instance.pDatas.Clear();
                 MiniGameData.Instance.pDatas.Add(selecIgloo);
                 MiniGameData.Instance.StartChallenge(challengeName, gameObject);
             }
             else if (challengeName == "Dino")
             {
+                MiniGameData.Instance.pDatas.Clear();
                 MiniGameData.Instance.pDatas.Add(selecDino);
                 MiniGameData.Instance.StartChallenge(challengeName, gameObject);
             }
@@ -127,6 +130,7 @@ public class MiniGameLauncherTouch : ExtendedTouchable
 			selecTable = (selecTable + 1) % objectToEnable.Length;
 		} else if (challengeName == "VoitureSale") {
 			objectToEnable2.SetActive (false);
+			MiniGameData.Instance.pDatas.Clear ();
 		} else if (challengeName == "Sink") {
 			objectToEnable [0].SetActive (false);
 			objectToEnable2.SetActive (true);

@@ -188,7 +188,7 @@ public class NightByBlocks : MonoBehaviour
                 Transform targetToTP;
                 Transform pLeft = pBM.mInstances[m_Idx].GetComponent<BlockSpawnerData>().LeftRef.transform;
                 Transform pRight = pBM.mInstances[m_Idx].GetComponent<BlockSpawnerData>().RightRef.transform;
-                if (m_Idx > pData.id)
+                if (Mathf.Sign(pPos.x - transform.position.x) > 0)
                 {
                     targetToTP = pLeft;
                 }

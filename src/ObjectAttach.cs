@@ -33,8 +33,8 @@ public class ObjectAttach : ExtendedTouchable
             if (value != null && Room != null)
             {
                 RoomRelease(true);
+                value.GetComponent<ObjectAttach>().room.AddObjectInRoom(gameObject);
                 owner = value;
-                owner.GetComponent<ObjectAttach>().room.AddObjectInRoom(gameObject);
             }
             else
             {

@@ -6,7 +6,12 @@ public class OuverturePorte : MonoBehaviour
 	EnableFront script;
 	SetAnimationTouch script2;
 
-	public void onEnable()
+	void Awake()
+	{
+		script = transform.parent.GetComponentInChildren<EnableFront>();
+	}
+
+	public void OnEnable()
 	{
 		if (gameObject.animation.IsPlaying ("Door_Closed")) 
 		{

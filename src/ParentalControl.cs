@@ -9,7 +9,7 @@ public class ParentalControl : Touchable {
 	public TextMesh _text2;
 	public TextMesh _text3;
 	private static int correctAnswer;
-    protected string opening_Link;
+    public string opening_Link;
 
 	protected override void OnEnable()
 		{

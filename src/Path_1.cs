@@ -131,7 +131,7 @@ public class Path_1 : MonoBehaviour {
 				{
 					v = 0;
 				}
-				antPos = gameObject.transform.position;
+				antPos = objectToMove.transform.position;
 				int i = 3 * Mathf.FloorToInt(currentPercent);
 				float t = (currentPercent - Mathf.FloorToInt(currentPercent));
 				objectToMove.transform.position = CalculateBezierPoint(t, points[0 + i], points[1 + i],

@@ -71,9 +71,7 @@ public class Path_1Drawable : MonoBehaviour {
 	        {   
 	        	Vector3 vecteur = Path_1.CalculateBezierPoint((float)i / subdiv, path.points[k], path.points[k + 1], path.points[k + 2],
 	            path.points[k + 3]);
-	        	// The index k*subdiv leaves gaps between curves, because k advances by 3 per curve
-	        	// while the vertex count grows by one subdiv per curve.
-	        	line.SetPosition(i + (k * subdiv), new Vector3(vecteur.x,vecteur.y,0));
+	        	line.SetPosition(i + (k / 3 * subdiv), new Vector3(vecteur.x,vecteur.y,0));
 	        }
 	    }
 	}       

@@ -50,6 +50,8 @@ public class PlaceBodyParts : MonoBehaviour
 				// oneTime makes the part count once per entry, even though OnTriggerStay2D fires
 				// every physics step.
 				if (!oneTime) {
+				partsPlaced++;
+				if (fin.GetComponent<FinAtelierRobot>() != null)
 				fin.GetComponent<FinAtelierRobot>().partPlaced++;
 				oneTime = true;
 				}
@@ -73,6 +75,8 @@ public class PlaceBodyParts : MonoBehaviour
 	{
 		if (other.gameObject.name == name)
 		{
+			partsPlaced--;
+			if (fin.GetComponent<FinAtelierRobot>() != null)
 			fin.GetComponent<FinAtelierRobot>().partPlaced--;
 			lineRaccordee = false;
 				oneTime = false;

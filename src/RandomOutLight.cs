@@ -45,7 +45,7 @@ public class RandomOutLight : MonoBehaviour {
 		
 		currentSortie.renderer.enabled = true;
 		
-		if(sorties.Length != 0){
+		if(sorties.Length > 1){
 			chooseSortie();
 		}
 	}

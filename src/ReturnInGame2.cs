@@ -165,7 +165,7 @@ public class ReturnInGame2 : Touchable  {
 
 	IEnumerator End() {
 		yield return new WaitForSeconds(delayEnd);
-		MiniGameData.Instance.EndChallenge();
+		MiniGameData.Instance.TransitionEndChallenge();
 	}
 
 }

@@ -34,7 +34,7 @@ public class ScreenCapture : MonoBehaviour {
 			
 		// Sized to the screen when the scene starts, and the capture reads the full screen into
 		// it.
-		m_Texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
+		m_Texture = new Texture2D(Screen.width, Screen.height, TextureFormat.ARGB32, true);
 	}
 
 		
@@ -67,11 +67,11 @@ public class ScreenCapture : MonoBehaviour {
 			// ET on retire la couleur du fond.
 
 			
-			 Color[] temp = new Color[pixels.Length];
+			 Color[] temp = (Color[])pixels.Clone();
 			
 			
-			// Pixels whose red is below full become transparent; the others keep the array's
-			// default value.
+			// Pixels whose red is below full are background and become transparent; the drawn
+			// ones are kept.
 			for(int i = 0; i < pixels.Length; i++)
 			{
 				if(pixels[i].r != 1f)
@@ -84,8 +84,8 @@ public class ScreenCapture : MonoBehaviour {
 			
 			pixels = temp;
 			
-			// SetPixels is not followed by Apply, so the uploaded texture keeps the plain capture.
 			m_Texture.SetPixels(pixels);
+			m_Texture.Apply();
 			
 			
 			

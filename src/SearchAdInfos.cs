@@ -151,6 +151,8 @@ public class SearchAdInfos : Touchable
 	{
 		if(!isActive)
 			return;
+		foreach(ParentalControl pGate in toActive.GetComponentsInChildren<ParentalControl>(true))
+			pGate.opening_Link = Link;
 		toActive.SetActive(!toActive.activeInHierarchy);
 	}
 }

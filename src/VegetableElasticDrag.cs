@@ -130,7 +130,7 @@ public class VegetableElasticDrag : ExtendedTouchable
 				// 1/3 the factor reaches 1 and the value is final.
 				transform.localScale = Vector3.Lerp (transform.localScale, Vector3.one, t * 3);
 
-				Vector3 localAngle = initialSize;
+				Vector3 localAngle = initialAngle;
 				if(transform.localEulerAngles.z - initialAngle.z > 180)
 					localAngle.z = 360 - initialAngle.z;
 				transform.localEulerAngles = Vector3.Lerp (transform.localEulerAngles, localAngle, t * 3);

@@ -105,11 +105,11 @@ public class VegetablePoper : Rangement
 
 	public void ReciveWater (bool isFromRain = false)
 	{
-		isPlayerHere = true;
-		// Stops any pending growth so repeated watering does not stack timers.
-		StopAllCoroutines();
+		isPlayerHere |= !isFromRain;
 		if(isGrowing && !isVegetableHere)
 		{
+			// Stops any pending growth so repeated watering does not stack timers.
+			StopAllCoroutines();
 			// Watering by the player must last the full delay and needs the player still present;
 			// rain grows it at once.
 			if(!isFromRain)

@@ -73,6 +73,7 @@ public class WeatherEffectEmitter : Touchable
 	{
 		//inverse enabling state
 		isFxEnable = !isFxEnable;
+		isFirst = false;
 
 		//delete all coroutine
 		StopAllCoroutines();

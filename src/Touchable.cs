@@ -1,0 +1,38 @@
+using TouchScript.Gestures;
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Press-only twin of ExtendedTouchable: the press gesture is added at enable time if missing and
+/// forwarded to OnTouch, which subclasses implement.
+/// </summary>
+[RequireComponent(typeof(PressGesture))]
+public abstract class Touchable : MonoBehaviour
+{
+	protected PressGesture press;
+
+	protected virtual void OnEnable()
+	{
+		if (GetComponent<PressGesture>() == null)gameObject.AddComponent<PressGesture>();
+		press = GetComponent<PressGesture>();
+		// Removed in OnDisable, so toggling the object never subscribes twice.
+		press.Pressed += tappedHandler;
+	}
+
+	protected virtual void OnDisable()
+	{
+		if (GetComponent<PressGesture>() != null)GetComponent<PressGesture>().Pressed -= tappedHandler;
+	}
+
+	/// <summary>
+	/// A disabled press gesture gives no touch (doors switch it off during their cycle).
+	/// </summary>
+	protected void tappedHandler(object sender, EventArgs e)
+	{
+		PressGesture gesture = sender as PressGesture ?? press;
+		if (gesture != null && !gesture.enabled) return;
+		OnTouch();
+	}
+
+	public abstract void OnTouch();
+}
