@@ -24,13 +24,8 @@ public abstract class Touchable : MonoBehaviour
 		if (GetComponent<PressGesture>() != null)GetComponent<PressGesture>().Pressed -= tappedHandler;
 	}
 
-	/// <summary>
-	/// A disabled press gesture gives no touch (doors switch it off during their cycle).
-	/// </summary>
 	protected void tappedHandler(object sender, EventArgs e)
 	{
-		PressGesture gesture = sender as PressGesture ?? press;
-		if (gesture != null && !gesture.enabled) return;
 		OnTouch();
 	}
 

@@ -117,6 +117,7 @@ namespace UnityEngine
 					if (need != null && GetComponent(need) == null) AddComponent(need);
 			Component c = (Component)Activator.CreateInstance(t, true);
 			c.gameObject = this;
+			Cloner.InitSerialized(c);
 			components.Add(c);
 			Host.Attach(c);
 			return c;
@@ -600,6 +601,19 @@ namespace UnityEngine
 			finally { Host.loading = was; }
 			if (!was) Host.RefreshActive(copy);
 			return (Object)map[original];
+		}
+		/// <summary>As Unity's serializer does, null strings, arrays, lists and serializable classes of the serialized fields become empty.</summary>
+		internal static void InitSerialized(object o)
+		{
+			for (Type t = o.GetType(); t != null && t.Assembly != stubs; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(o) != null || !Serializable(f.FieldType)) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType || !typeof(Object).IsAssignableFrom(ft) && !ft.IsValueType && ft.GetConstructor(Type.EmptyTypes) != null) { object n = Activator.CreateInstance(ft); f.SetValue(o, n); if (!ft.IsGenericType) InitSerialized(n); }
+				}
 		}
 		static readonly MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 		internal static object CloneAsset(object o) { return memberwise.Invoke(o, null); }
