@@ -327,8 +327,15 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
-		public static ScriptableObject CreateInstance(Type t) { return (ScriptableObject)Activator.CreateInstance(t, true); }
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+		/// <summary>As in Unity, the new asset gets Awake and OnEnable.</summary>
+		public static ScriptableObject CreateInstance(Type t)
+		{
+			ScriptableObject o = (ScriptableObject)Activator.CreateInstance(t, true);
+			Cloner.InitSerialized(o);
+			foreach (string m in new[] { "Awake", "OnEnable" }) Host.FindMethod(t, m)?.Invoke(o, null);
+			return o;
+		}
 	}
 
 	/// <summary>The host side of the stand-in: builds scenes, steps frames and keeps the engine's state.</summary>
@@ -350,7 +357,7 @@ namespace UnityEngine
 		{
 			objects.Clear(); keep.Clear(); destroyQueue.Clear(); pendingAwake.Clear();
 			loading = false; frameCount = 0; fixedAccumulator = 0;
-			Time.Reset(); Input.Reset(); Application.Reset(); Resources.Reset(); GUI.Reset(); Screen.width = 1024; Screen.height = 768;
+			Time.Reset(); Input.Reset(); Application.Reset(); Resources.Reset(); GUI.Reset(); Screen.width = 1024; Screen.height = 768; Texture2D.ScreenPixel = (x, y) => Color.white;
 			Random.seed = 0;
 			if (ResetHooks != null) ResetHooks();
 		}
@@ -371,13 +378,14 @@ namespace UnityEngine
 			if (!was) foreach (GameObject g in objects.Skip(from).ToList()) if (g.transform.parent == null || objects.IndexOf(g.transform.parent.gameObject) < from) RefreshActive(g);
 		}
 
-		/// <summary>Steps one frame of dt seconds: FixedUpdate, Start, Update, coroutines, Invoke, LateUpdate, end of frame, OnGUI, destroys.</summary>
+		/// <summary>Steps one frame of dt seconds: Start (before the first FixedUpdate, as in Unity), FixedUpdate, Update, coroutines, Invoke, LateUpdate, end of frame, OnGUI, destroys.</summary>
 		public static void Step(float dt = 0.02f)
 		{
 			Time.deltaTime = dt;
 			Time.time += dt;
 			Time.frameCount = ++frameCount;
 			fixedAccumulator += dt;
+			foreach (MonoBehaviour m in Live()) if (!m.started) { m.started = true; CallStart(m); }
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
@@ -386,7 +394,6 @@ namespace UnityEngine
 				Resume(c => c.wait is WaitForFixedUpdate);
 				Time.deltaTime = dt;
 			}
-			foreach (MonoBehaviour m in Live()) if (!m.started) { m.started = true; CallStart(m); }
 			foreach (MonoBehaviour m in Live()) { if (!m.started) { m.started = true; CallStart(m); } Call(m, "Update"); }
 			Resume(c => !(c.wait is WaitForFixedUpdate) && !(c.wait is WaitForEndOfFrame));
 			foreach (MonoBehaviour m in Live()) RunInvokes(m);
@@ -506,10 +513,11 @@ namespace UnityEngine
 			if (ReferenceEquals(o, null) || o.destroyed) return;
 			if (o is GameObject g)
 			{
-				foreach (Transform ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
 				bool act = g.activeInHierarchy;
 				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour m) { if (act && m.awoken && m.enabled) Call(m, "OnDisable"); }
+				// As in Unity, a parent's OnDestroy still sees its children; they go after it.
 				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy");
+				foreach (Transform ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
 				foreach (Component c in g.components) { c.destroyed = true; if (c is MonoBehaviour m) { m.coroutines.Clear(); m.invokes.Clear(); } }
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
 				g.destroyed = true;
