@@ -23,8 +23,11 @@ namespace TouchScript
     /// touch during these. Then every gesture goes back to Idle with no touch (ScreenPosition NaN).
     /// No-op without a touch.</item>
     /// <item>Reset(): forgets the current touch without events (gestures silently Idle) and clears
-    /// TouchManager's layers. Call between tests.</item>
+    /// TouchManager's layers. UnityEngine.Host.Reset() calls it (hooked on first use of TouchHost or
+    /// TouchManager).</item>
     /// </list>
+    /// As in Unity (a touch drives the mouse, and TouchScript's mouse input is the mouse),
+    /// Input.mousePosition follows the touch.
     /// A gesture disabled (or whose object is deactivated) during a touch drops it; re-enabling does
     /// not give it back.
     /// </summary>
@@ -33,6 +36,14 @@ namespace TouchScript
         private static TouchPoint current;
         private static readonly List<Gesture> gestures = new List<Gesture>();
         private static int nextId;
+
+        static TouchHost()
+        {
+            Host.ResetHooks += Reset;
+        }
+
+        // Touching the class runs the static constructor, which hooks Reset into Host.Reset().
+        internal static void EnsureHooked() { }
 
         /// <summary>The touch currently down, or null.</summary>
         public static TouchPoint Current { get { return current; } }
@@ -44,6 +55,7 @@ namespace TouchScript
             if (target == null) throw new ArgumentNullException("target");
             if (current != null) throw new InvalidOperationException("A touch is already down: call TouchHost.Release() first.");
             current = new TouchPoint(nextId++, screenPos);
+            Input.mousePosition = screenPos;
             gestures.Clear();
             for (Transform t = target.transform; t != null; t = t.parent)
                 gestures.AddRange(t.GetComponents<Gesture>());
@@ -58,6 +70,7 @@ namespace TouchScript
             if (from.x == screenPos.x && from.y == screenPos.y) return;
             current.PreviousPosition = from;
             current.Position = screenPos;
+            Input.mousePosition = screenPos;
 
             Vector3 worldFrom = ToWorld(from), worldTo = ToWorld(screenPos);
             Vector3 worldDelta = worldTo - worldFrom;

@@ -16,7 +16,11 @@ namespace TouchScript
 
         public static TouchManager Instance
         {
-            get { return instance ?? (instance = new TouchManager()); }
+            get
+            {
+                if (instance == null) { TouchHost.EnsureHooked(); instance = new TouchManager(); }
+                return instance;
+            }
         }
 
         /// <summary>Registered layers in order (read-only view). Layers do not register themselves.</summary>
