@@ -140,7 +140,7 @@ public class CharacterInteraction : MonoBehaviour
 		}
 		else if(ActionTarget!=null && ActionWhenPlayerEnter!=null && ActionWhenPlayerEnter.Length>0)
 		{
-			ActionTarget.SendMessage(ActionWhenPlayerEnter);
+			ActionTarget.SendMessage(ActionWhenPlayerEnter, pChar);
 		}
 		
 		string pLayer = "HouseFurniture";

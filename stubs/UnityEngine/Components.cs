@@ -36,10 +36,12 @@ namespace UnityEngine
 		public bool Resize(int width, int height) { w = width; h = height; pixels = new Color[w * h]; return true; }
 		public bool Resize(int width, int height, TextureFormat f, bool mip) { format = f; return Resize(width, height); }
 		public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < w && y < h ? pixels[y * w + x] : Color.clear; }
-		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
+		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = Fit(c); }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public Color[] GetPixels(int x, int y, int bw, int bh) { Color[] r = new Color[bw * bh]; for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) r[j * bw + i] = GetPixel(x + i, y + j); return r; }
-		public void SetPixels(Color[] c) { Array.Copy(c, pixels, Math.Min(c.Length, pixels.Length)); }
+		public void SetPixels(Color[] c) { for (int i = 0; i < Math.Min(c.Length, pixels.Length); i++) pixels[i] = Fit(c[i]); }
+		/// <summary>Formats without an alpha channel keep every pixel opaque.</summary>
+		Color Fit(Color c) { if (format == TextureFormat.RGB24 || format == TextureFormat.RGB565) c.a = 1f; return c; }
 		public void SetPixels(int x, int y, int bw, int bh, Color[] c) { for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) SetPixel(x + i, y + j, c[j * bw + i]); }
 		public Color32[] GetPixels32() { return pixels.Select(p => (Color32)p).ToArray(); }
 		public void SetPixels32(Color32[] c) { SetPixels(c.Select(p => (Color)p).ToArray()); }
@@ -212,15 +214,16 @@ namespace UnityEngine
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 		public int playCount;
 		bool playing;
-		float startedAt;
-		public float time { get { return playing ? Time.time - startedAt : 0f; } set { startedAt = Time.time - value; } }
+		float startedAt, seek;
+		/// <summary>As in Unity, a time set before Play is where Play starts.</summary>
+		public float time { get { return playing ? Time.time - startedAt : 0f; } set { startedAt = Time.time - value; seek = value; } }
 		public bool isPlaying { get { return playing && enabled && gameObject.activeInHierarchy && (loop || clip == null || Time.time - startedAt < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f)); } }
-		public void Play() { playing = true; startedAt = Time.time; playCount++; }
+		public void Play() { playing = true; startedAt = Time.time - seek; seek = 0; playCount++; }
 		public void Play(ulong delay) { Play(); }
 		public void PlayDelayed(float d) { playing = true; startedAt = Time.time + d; playCount++; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float v) { oneShots.Add(c); }
-		public void Stop() { playing = false; }
+		public void Stop() { playing = false; seek = 0; }
 		public void Pause() { playing = false; }
 		public static readonly List<AudioClip> playedAtPoint = new List<AudioClip>();
 		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { playedAtPoint.Add(c); }
@@ -242,7 +245,7 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 		public int maxParticles = 1000;
 		bool playing, paused;
-		public int playCount;
+		public int playCount, clearCount;
 		public bool isPlaying { get { return playing && !paused; } }
 		public bool isStopped { get { return !playing; } }
 		public bool isPaused { get { return paused; } }
@@ -252,8 +255,8 @@ namespace UnityEngine
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { playing = false; if (withChildren) foreach (ParticleSystem p in Children()) p.Stop(false); }
 		public void Pause() { paused = true; }
-		public void Clear() { }
-		public void Clear(bool withChildren) { }
+		public void Clear() { Clear(true); }
+		public void Clear(bool withChildren) { clearCount++; }
 		public void Emit(int n) { }
 		public void Simulate(float t) { }
 		IEnumerable<ParticleSystem> Children() { return GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this); }

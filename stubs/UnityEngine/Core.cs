@@ -469,7 +469,8 @@ namespace UnityEngine
 				MethodInfo mi = FindMethod(m.GetType(), name);
 				if (mi == null) continue;
 				any = true;
-				if (mi.GetParameters().Length == 1 && arg != null && !mi.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) continue;
+				// As in Unity, a method that needs a value is not called without one (or with one of another type).
+				if (mi.GetParameters().Length == 1 && !mi.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) { Debug.LogError("Failed to call function " + name + " of class " + m.GetType().Name); continue; }
 				object r = Invoke(m, mi, arg);
 				if (r is IEnumerator e) StartRoutine(m, e, null);
 			}
@@ -513,11 +514,10 @@ namespace UnityEngine
 			if (ReferenceEquals(o, null) || o.destroyed) return;
 			if (o is GameObject g)
 			{
+				foreach (Transform ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
 				bool act = g.activeInHierarchy;
 				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour m) { if (act && m.awoken && m.enabled) Call(m, "OnDisable"); }
-				// As in Unity, a parent's OnDestroy still sees its children; they go after it.
 				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy");
-				foreach (Transform ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
 				foreach (Component c in g.components) { c.destroyed = true; if (c is MonoBehaviour m) { m.coroutines.Clear(); m.invokes.Clear(); } }
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
 				g.destroyed = true;
