@@ -2,7 +2,7 @@ using UnityEngine;
 using System.IO;
 
 /// <summary>
-/// On quit, deletes every file in Assets/Saves, a path relative to the working directory.
+/// On quit, deletes every file under Assets/Saves, a path relative to the working directory.
 /// </summary>
 public class DestroyXml : MonoBehaviour {
 
@@ -11,11 +11,11 @@ public class DestroyXml : MonoBehaviour {
 
 		
         DirectoryInfo info = new DirectoryInfo("Assets/Saves/");
-        FileInfo[] fileInfo = info.GetFiles();
+        FileInfo[] fileInfo = info.GetFiles("*", SearchOption.AllDirectories);
 
         foreach (FileInfo file in fileInfo)
         {
-			File.Delete("Assets/Saves/" + file.Name);
+			File.Delete(file.FullName);
         }
 	}
 }

@@ -514,10 +514,11 @@ namespace UnityEngine
 			if (ReferenceEquals(o, null) || o.destroyed) return;
 			if (o is GameObject g)
 			{
-				foreach (Transform ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
 				bool act = g.activeInHierarchy;
 				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour m) { if (act && m.awoken && m.enabled) Call(m, "OnDisable"); }
 				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy");
+				// As in Unity, the children still stand while their parent's OnDestroy runs.
+				foreach (Transform ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
 				foreach (Component c in g.components) { c.destroyed = true; if (c is MonoBehaviour m) { m.coroutines.Clear(); m.invokes.Clear(); } }
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
 				g.destroyed = true;

@@ -123,7 +123,13 @@ namespace UnityEngine
 		/// <summary>Host: registers the builder that creates a level's objects (scenes are not written).</summary>
 		public static void RegisterLevel(string name, Action build) { levels[name] = build; }
 		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
-		public static void Quit() { quitCalled = true; Debug.Log("Application.Quit"); }
+		/// <summary>Recorded; every active behaviour gets OnApplicationQuit, as when the player quits.</summary>
+		public static void Quit()
+		{
+			quitCalled = true;
+			Debug.Log("Application.Quit");
+			foreach (GameObject g in Host.objects.Where(g => g.activeInHierarchy).ToList()) Host.Send(g, "OnApplicationQuit", null, false);
+		}
 		public static void LoadLevel(string name)
 		{
 			foreach (GameObject g in Host.objects.Where(g => g.transform.parent == null && !Host.keep.Contains(g)).ToList()) Host.DestroyNow(g);
