@@ -132,7 +132,7 @@ public class VegetableElasticDrag : ExtendedTouchable
 
 				Vector3 localAngle = initialAngle;
 				if(transform.localEulerAngles.z - initialAngle.z > 180)
-					localAngle.z = 360 - initialAngle.z;
+					localAngle.z = 360 + initialAngle.z;
 				transform.localEulerAngles = Vector3.Lerp (transform.localEulerAngles, localAngle, t * 3);
 
 				t += Time.deltaTime;

@@ -103,7 +103,14 @@ public class VegetablePoper : Rangement
 		}
 	}
 
-	public void ReciveWater (bool isFromRain = false)
+	// A character waters through the furniture's message, which carries no value and so only reaches
+	// a method without parameters.
+	public void ReciveWater ()
+	{
+		ReciveWater(false);
+	}
+
+	public void ReciveWater (bool isFromRain)
 	{
 		isPlayerHere |= !isFromRain;
 		if(isGrowing && !isVegetableHere)
