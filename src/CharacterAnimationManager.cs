@@ -165,6 +165,8 @@ public class CharacterAnimationManager : MonoBehaviour
 		if ( Equipement != null && Equipement.name.Contains("Umbrella") )
 		{
 			animator.SetBool("HaveAnUmbrella",true);
+			// OrderMe puts the start gravity back on every release, so the umbrella slows it again.
+			rigidbody2D.gravityScale *= UmbrellaGravityCoef;
 		}
 		else
 		{
