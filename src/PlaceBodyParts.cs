@@ -52,7 +52,7 @@ public class PlaceBodyParts : MonoBehaviour
 				if (!oneTime) {
 				partsPlaced++;
 				if (fin.GetComponent<FinAtelierRobot>() != null)
-				fin.GetComponent<FinAtelierRobot>().partPlaced++;
+					fin.GetComponent<FinAtelierRobot>().partPlaced++;
 				oneTime = true;
 				}
 				// The part is snapped and locked only after it is released. Disabling its collider
@@ -77,7 +77,7 @@ public class PlaceBodyParts : MonoBehaviour
 		{
 			partsPlaced--;
 			if (fin.GetComponent<FinAtelierRobot>() != null)
-			fin.GetComponent<FinAtelierRobot>().partPlaced--;
+				fin.GetComponent<FinAtelierRobot>().partPlaced--;
 			lineRaccordee = false;
 				oneTime = false;
 			gameObject.GetComponent<ReplaceStethoscope> ().enabled = true;

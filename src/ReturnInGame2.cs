@@ -21,7 +21,7 @@ public class ReturnInGame2 : Touchable  {
 	/// digit 1–5 takes the slot at that offset. For example, "Body3" maps to 6 + 3 = 9.
 	/// </summary>
 	public override void OnTouch (){
-		// pDatas is not cleared here, so indices are added after any that are already stored.
+		MiniGameData.Instance.pDatas.Clear();
 		pObjectsFinal = GameObject.FindGameObjectsWithTag("Centered");
 		for(int i = 0 ; i < pObjectsFinal.Length ; i ++ ){
 			

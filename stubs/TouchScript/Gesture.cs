@@ -28,10 +28,11 @@ namespace TouchScript.Gestures
     {
         public enum GestureState { Idle, Possible, Began, Changed, Ended, Cancelled, Failed, Recognized }
 
-        private GestureState state = GestureState.Idle;
-        private GestureState previousState = GestureState.Idle;
+        // Touch state is not serialized, so a copy (Instantiate) starts Idle with no touches, as in TouchScript.
+        [NonSerialized] private GestureState state = GestureState.Idle;
+        [NonSerialized] private GestureState previousState = GestureState.Idle;
         private readonly List<TouchPoint> activeTouches = new List<TouchPoint>();
-        private ReadOnlyCollection<TouchPoint> activeTouchesView;
+        [NonSerialized] private ReadOnlyCollection<TouchPoint> activeTouchesView;
 
         public event EventHandler<GestureStateChangeEventArgs> StateChanged;
 

@@ -80,7 +80,11 @@ namespace UnityEngine
 		[NoCopy] Transform m_Transform;
 		[NoCopy] internal bool m_Active = true;
 		[NoCopy] internal bool wasActive;
-		public string tag = "Untagged";
+		[NoCopy] string m_Tag = "Untagged";
+		[NoCopy] internal int tagOrder;
+		static int lastTagOrder;
+		/// <summary>As in Unity, an object given a new tag goes to the end of that tag's list (the order of FindGameObjectsWithTag).</summary>
+		public string tag { get { return m_Tag; } set { if (m_Tag != value) { m_Tag = value; tagOrder = ++lastTagOrder; } } }
 		public int layer;
 
 		public GameObject() : this("New Game Object") { }
@@ -193,8 +197,8 @@ namespace UnityEngine
 			return Host.objects.FirstOrDefault(g => g.name == path && g.activeInHierarchy);
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return Host.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.objects.Where(g => g.tag == tag && g.activeInHierarchy).OrderBy(g => g.tagOrder).ToArray(); }
 		public static GameObject CreatePrimitive(PrimitiveType t) { GameObject g = new GameObject(t.ToString()); g.AddComponent<MeshRenderer>(); return g; }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
