@@ -54,11 +54,6 @@ public class AdAndPopupTests : GameTest
 		return b;
 	}
 
-	static void Set(object o, string field, object v)
-	{
-		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, v);
-	}
-
 	SearchAdInfos ad;
 	GameObject panel, other;
 	ParentalControl gate;

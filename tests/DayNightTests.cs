@@ -8,8 +8,6 @@ public class DayNightTests : GameTest
 {
 	static GSeason S { get { return GSeason.Instance; } }
 
-	static void Set(object o, string f, object v) { o.GetType().GetField(f, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, v); }
-
 	static void Same(Color want, Color got) { Assert.True(want == got, "want " + want + ", got " + got); }
 
 	static Color Tint(GameObject g) { return g.renderer.sharedMaterial.color; }

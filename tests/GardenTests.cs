@@ -63,13 +63,6 @@ public class GardenTests : GameTest
 		Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
 	}
 
-	/// <summary>Sets fields as the inspector does: name, value, name, value...</summary>
-	static void Set(object o, params object[] nameValues)
-	{
-		for (int i = 0; i < nameValues.Length; i += 2)
-			o.GetType().GetField((string)nameValues[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, nameValues[i + 1]);
-	}
-
 	[Fact]
 	public void ItemsLetGoInTheBinsAreThrownAwayAndThePlantEatsFood()
 	{

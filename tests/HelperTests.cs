@@ -12,7 +12,6 @@ public class HelperTests : GameTest
 	AudioSource[] pool;
 	AudioBank bank;
 
-	static void Set(object o, string field, object v) { o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, v); }
 	static void Near(Vector3 e, Vector3 a) { Assert.True((e - a).magnitude < 1e-3f, e + " != " + a); }
 	static AudioClip Clip(string n, float len = 1f) { return new AudioClip { name = n, length = len }; }
 	static T Add<T>(string name, params Type[] more) where T : Component { return Make(name, more.Concat(new[] { typeof(T) }).ToArray()).GetComponent<T>(); }

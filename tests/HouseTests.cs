@@ -14,7 +14,6 @@ public class HouseTests : GameTest
 		return g;
 	}
 	static T Add<T>(string n, params Type[] t) { GameObject g = Make(n, t); return g.GetComponent<T>() != null ? g.GetComponent<T>() : (T)(object)g.AddComponent(typeof(T)); }
-	static void Set(object o, string f, object v) { o.GetType().GetField(f, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, v); }
 	static string Layer(GameObject g) { return LayerMask.LayerToName(g.layer); }
 	static void Put(GameObject g, string layer) { g.layer = LayerMask.NameToLayer(layer); }
 	static void Enter(Component c, GameObject o, bool enter = true) { c.SendMessage(enter ? "OnTriggerEnter2D" : "OnTriggerExit2D", o.collider2D); }

@@ -7,38 +7,8 @@ using Xunit;
 
 public class MiniGame1Tests : GameTest
 {
-	/// <summary>Sets fields (inherited and private too) by pairs of name and value, as the scene does.</summary>
-	static void Set(object o, params object[] kv)
-	{
-		for (int i = 0; i < kv.Length; i += 2)
-		{
-			FieldInfo f = null;
-			for (Type t = o.GetType(); f == null; t = t.BaseType) f = t.GetField((string)kv[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			f.SetValue(o, kv[i + 1]);
-		}
-	}
 
-	static GameObject Kid(GameObject parent, string name, params Type[] t)
-	{
-		GameObject g = Make(name, t);
-		if (parent != null) g.transform.parent = parent.transform;
-		return g;
-	}
-
-	/// <summary>An object with the particles, sound and animator that effects and sounds use.</summary>
-	static GameObject Fx(GameObject parent, string name) { return Kid(parent, name, typeof(ParticleSystem), typeof(AudioSource), typeof(Animator)); }
-	static GameObject Off(GameObject g) { g.SetActive(false); return g; }
-	static T C<T>(GameObject g) { return g.GetComponent<T>(); }
 	static void Hit(GameObject g, GameObject other, string msg = "OnTriggerEnter2D") { g.SendMessage(msg, C<Collider2D>(other)); }
-
-	static GameObject Cam(GameObject parent)
-	{
-		GameObject c = Kid(parent, "Cam", typeof(Camera), typeof(CameraFade), typeof(AudioListener), typeof(DisableWithMe));
-		c.tag = "MainCamera";
-		Set(C<DisableWithMe>(c), "pObj", new GameObject[0], "pScript", new MonoBehaviour[0]);
-		C<CameraFade>(c).pTarget = Kid(c, "Fade", typeof(MeshRenderer));
-		return c;
-	}
 
 	/// <summary>The world's camera with its fade, the scroller and the UI, then the launcher's objects.</summary>
 	static void World(Action build)

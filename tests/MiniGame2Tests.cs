@@ -13,30 +13,9 @@ public class MiniGame2Tests : GameTest
 	GameObject root, ui, fin, fx, fail, aux;
 	GameObject[] a = new GameObject[6], b = new GameObject[6], world, level;
 
-	static void Set(object o, params object[] kv)
-	{
-		for (int i = 0; i < kv.Length; i += 2)
-		{
-			FieldInfo f = null;
-			for (Type t = o.GetType(); f == null; t = t.BaseType) f = t.GetField((string)kv[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			f.SetValue(o, kv[i + 1]);
-		}
-	}
-	static GameObject Kid(GameObject p, string name, params Type[] t) { GameObject g = Make(name, t); if (p != null) g.transform.parent = p.transform; return g; }
-	static GameObject Fx(GameObject p, string name) { return Kid(p, name, typeof(ParticleSystem), typeof(AudioSource), typeof(Animator)); }
-	static GameObject Off(GameObject g) { g.SetActive(false); return g; }
 	static Vector3 V(float x, float y) { return new Vector3(x, y, 0); }
 	static GameObject At(GameObject g, float x, float y, string tag = null) { g.transform.position = V(x, y); if (tag != null) g.tag = tag; return g; }
 	static GameObject Piece(GameObject p, string name, params Type[] t) { return Kid(p, name, new[] { typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(SimplePanGesture), typeof(IsDragDrop) }.Concat(t).ToArray()); }
-	static T C<T>(GameObject g) { return g.GetComponent<T>(); }
-	static GameObject Cam(GameObject p)
-	{
-		GameObject c = Kid(p, "Cam", typeof(Camera), typeof(CameraFade), typeof(AudioListener), typeof(DisableWithMe));
-		c.tag = "MainCamera";
-		Set(C<DisableWithMe>(c), "pObj", new GameObject[0], "pScript", new MonoBehaviour[0]);
-		C<CameraFade>(c).pTarget = Kid(c, "Fade", typeof(MeshRenderer));
-		return c;
-	}
 
 	/// <summary>The world (camera, scroller, UI) with a launcher of game (fields kv); a tap loads the level, built under root.</summary>
 	void Launch(string game, Action build, params object[] kv)

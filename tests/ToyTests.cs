@@ -9,16 +9,6 @@ using Xunit;
 
 public class ToyTests : GameTest
 {
-	/// <summary>Sets serialized fields (private ones too) by name/value pairs, as the level load does.</summary>
-	static void Set(object o, params object[] fieldValues)
-	{
-		for (int i = 0; i < fieldValues.Length; i += 2)
-		{
-			FieldInfo f = null;
-			for (Type t = o.GetType(); f == null; t = t.BaseType) f = t.GetField((string)fieldValues[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			f.SetValue(o, fieldValues[i + 1]);
-		}
-	}
 	static T Make<T>(string name, params Type[] others) where T : Component { GameObject g = Make(name, others); return g.GetComponent<T>() ?? g.AddComponent<T>(); }
 	static GameObject Prefab(string name, params Type[] types) { GameObject g = Make(name, types); g.SetActive(false); return g; }
 	static Sprite Sp(string name) { return new Sprite { name = name }; }

@@ -14,7 +14,6 @@ public class WorldTests : GameTest
 	GameObject cam, ui, root, miniCam, arrows, clouds, shown, icon, worldRoot;
 	GameObject[] parts;
 
-	static void Set(object o, string field, object v) { o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, v); }
 	static float Ttime(GameObject c) { return c.GetComponent<CameraFade>().pTarget.renderer.material.GetFloat("_Ttime"); }
 	static void Faded(GameObject c)
 	{
