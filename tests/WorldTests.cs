@@ -307,4 +307,20 @@ public class WorldTests : GameTest
 		}
 		finally { Directory.SetCurrentDirectory(was); Directory.Delete(dir, true); }
 	}
+
+	[Fact]
+	public void ADecorMarkedWithBlockTestJoinsItsBlockAndTakesItsNightTint()
+	{
+		GameObject fence = null;
+		Host.Scene(() =>
+		{
+			GameObject block = Make("Bloc", typeof(NightByBlocks));
+			fence = Kid(block, "Fence", typeof(SpriteRenderer), typeof(blockTest));
+			fence.renderer.sharedMaterial = new Material(Shader.Find("Sprites/Default"));
+		});
+		Host.Step();
+		Assert.Null(fence.GetComponent<blockTest>());
+		GSeason.Instance.IsNight = true;
+		Assert.Equal(GSeason.Instance.LightOutsideByNight, fence.renderer.sharedMaterial.color);
+	}
 }
