@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using TouchScript;
 using TouchScript.Gestures;
+using TouchScript.Gestures.Simple;
 using TouchScript.Layers;
 using UnityEngine;
 using Xunit;
@@ -322,5 +323,39 @@ public class WorldTests : GameTest
 		Assert.Null(fence.GetComponent<blockTest>());
 		GSeason.Instance.IsNight = true;
 		Assert.Equal(GSeason.Instance.LightOutsideByNight, fence.renderer.sharedMaterial.color);
+	}
+
+	[Fact]
+	public void TheOlderScrollerAndEdgeTriggerAlsoScrollTheCamera()
+	{
+		GameObject scroller = null, edge = null, toy = null;
+		Host.Scene(() =>
+		{
+			MainCamera().AddComponent<Rigidbody2D>();
+			scroller = Make("Scroller", typeof(PanGesture), typeof(Scroller));
+			scroller.GetComponent<Scroller>().Blocs = new[] { Make("B0"), Make("B1"), Make("B2") };
+			edge = Make("EdgeRight", typeof(BoxCollider2D), typeof(MoveSmoothCamera));
+			edge.GetComponent<MoveSmoothCamera>().sens = true;
+			toy = Make("Toy", typeof(BoxCollider2D), typeof(SimplePanGesture));
+		});
+		Host.Step();
+		Assert.Equal(3, GameObject.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("B0(Clone)") || t.name.StartsWith("B1(Clone)") || t.name.StartsWith("B2(Clone)")));
+		TouchHost.Press(scroller, new Vector2(500, 300));
+		TouchHost.Move(new Vector2(600, 300));
+		Host.Step();
+		float x = Camera.main.transform.position.x;
+		Assert.True(x < 0);
+		TouchHost.Release();
+
+		TouchHost.Press(toy, Screen(toy.transform.position));
+		TouchHost.Move(new Vector2(990, 400));
+		TouchHost.Move(new Vector2(1000, 400));
+		edge.SendMessage("OnTriggerStay2D", toy.collider2D);
+		Assert.True(Camera.main.transform.position.x > x);
+		Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(1000, 400, 0)).x, toy.transform.position.x, 3);
+		TouchHost.Release();
+		x = Camera.main.transform.position.x;
+		Host.Step();
+		Assert.True(Camera.main.transform.position.x > x);
 	}
 }
