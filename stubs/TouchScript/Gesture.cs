@@ -26,7 +26,7 @@ namespace TouchScript.Gestures
     /// </summary>
     public class Gesture : MonoBehaviour
     {
-        public enum GestureState { Idle, Possible, Began, Changed, Ended, Cancelled, Failed, Recognized }
+        public enum GestureState { Idle, Possible, Began, Changed, Ended, Cancelled, Recognized }
 
         // Touch state is not serialized, so a copy (Instantiate) starts Idle with no touches, as in TouchScript.
         [NonSerialized] private GestureState state = GestureState.Idle;
@@ -37,7 +37,6 @@ namespace TouchScript.Gestures
         public event EventHandler<GestureStateChangeEventArgs> StateChanged;
 
         public GestureState State { get { return state; } }
-        public GestureState PreviousState { get { return previousState; } }
 
         /// <summary>Touches this gesture currently holds (read-only, live).</summary>
         public IList<TouchPoint> ActiveTouches

@@ -8,13 +8,13 @@ namespace TouchScript.Gestures.Simple
     /// <summary>Holds the deltas of the last move. Projection settings are stored but not used.</summary>
     public class Transform2DGestureBase : Gesture
     {
-        public enum ProjectionType { Camera, Local, Global }
+        public enum ProjectionType { Camera, Global }
 
         private ProjectionType projection = ProjectionType.Camera;
         private Vector3 projectionNormal = new Vector3(0, 0, 1);
 
-        public ProjectionType Projection { get { return projection; } set { projection = value; } }
-        public Vector3 ProjectionNormal { get { return projectionNormal; } set { projectionNormal = value; } }
+        public ProjectionType Projection { set { projection = value; } }
+        public Vector3 ProjectionNormal { set { projectionNormal = value; } }
 
         /// <summary>Delta of the last move in world space (zero when idle).</summary>
         public Vector3 WorldDeltaPosition { get; protected set; }
@@ -38,7 +38,7 @@ namespace TouchScript.Gestures.Simple
     {
         private float movementThreshold = 0.5f;
 
-        public float MovementThreshold { get { return movementThreshold; } set { movementThreshold = value; } }
+        public float MovementThreshold { set { movementThreshold = value; } }
 
         public event EventHandler<EventArgs> PanStarted;
         public event EventHandler<EventArgs> Panned;

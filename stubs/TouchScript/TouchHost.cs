@@ -45,9 +45,6 @@ namespace TouchScript
         // Touching the class runs the static constructor, which hooks Reset into Host.Reset().
         internal static void EnsureHooked() { }
 
-        /// <summary>The touch currently down, or null.</summary>
-        public static TouchPoint Current { get { return current; } }
-
         public static bool IsTouching { get { return current != null; } }
 
         public static void Press(GameObject target, Vector2 screenPos)

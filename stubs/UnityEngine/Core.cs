@@ -12,25 +12,16 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.All)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int l) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
 	}
 	[AttributeUsage(AttributeTargets.Field)] internal sealed class NoCopy : Attribute { }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
 	public class Object
 	{
@@ -38,10 +29,8 @@ namespace UnityEngine
 		[NoCopy] int id = ++lastId;
 		static int lastId;
 		[NoCopy] string m_Name = "";
-		public HideFlags hideFlags;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed) || (o is Object ob && ob == this); }
 		public override int GetHashCode() { return id; }
@@ -52,17 +41,12 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !Dead(o); }
 
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, null, null, parent); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation, null); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!Dead(obj)) Host.destroyQueue.Add(new KeyValuePair<float, Object>(Time.time + t, obj)); }
 		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
-		public static void DestroyObject(Object obj) { Destroy(obj); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-		public static void DontDestroyOnLoad(Object obj) { GameObject g = obj as GameObject ?? (obj as Component)?.gameObject; if (g) Host.keep.Add(g.transform.root.gameObject); }
 
 		public static Object FindObjectOfType(Type t) { return FindObjectsOfType(t).FirstOrDefault(); }
 		public static Object[] FindObjectsOfType(Type t)
@@ -98,21 +82,17 @@ namespace UnityEngine
 			wasActive = true;
 			foreach (Type t in types) AddComponent(t);
 		}
-		internal GameObject(bool bare) { }
 
 		public GameObject gameObject { get { return this; } }
-		public Transform transform { get { return m_Transform; } internal set { m_Transform = value; } }
+		public Transform transform { get { return m_Transform; } }
 		public bool activeSelf { get { return m_Active; } }
 		public bool activeInHierarchy { get { return m_Active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value)
 		{
 			if (m_Active == value) return;
 			m_Active = value;
 			Host.RefreshActive(transform.root.gameObject == this ? this : this);
 		}
-		[Obsolete] public void SetActiveRecursively(bool v) { SetActive(v); }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type t)
 		{
@@ -127,16 +107,13 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		[Obsolete] public Component AddComponent(string className) { return AddComponent(Host.FindType(className)); }
 
 		public Component GetComponent(Type t) { return components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(string t) { return components.FirstOrDefault(c => c.GetType().Name == t && !c.destroyed); }
 		public Component[] GetComponents(Type t) { return components.Where(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
-		public Component GetComponentInChildren(Type t) { return GetComponentsInChildren(t, false).FirstOrDefault(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false)
 		{
 			List<Component> l = new List<Component>();
@@ -157,32 +134,20 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public T[] GetComponentsInParent<T>() { List<T> l = new List<T>(); for (Transform p = transform; p != null; p = p.parent) l.AddRange(p.gameObject.GetComponents<T>()); return l.ToArray(); }
 
 		public void SendMessage(string m) { SendMessage(m, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string m, object v) { SendMessage(m, v, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string m, SendMessageOptions o) { SendMessage(m, null, o); }
 		public void SendMessage(string m, object v, SendMessageOptions o)
 		{
 			if (!Host.Send(this, m, v, false) && o == SendMessageOptions.RequireReceiver && activeInHierarchy)
 				Debug.LogError("SendMessage " + m + " has no receiver on " + name);
 		}
 		public void SendMessageUpwards(string m) { SendMessageUpwards(m, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string m, object v) { SendMessageUpwards(m, v, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string m, SendMessageOptions o) { SendMessageUpwards(m, null, o); }
 		public void SendMessageUpwards(string m, object v, SendMessageOptions o)
 		{
 			bool any = false;
 			for (Transform p = transform; p != null; p = p.parent) any |= Host.Send(p.gameObject, m, v, false);
 			if (!any && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + m + " has no receiver on " + name);
-		}
-		public void BroadcastMessage(string m) { BroadcastMessage(m, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string m, object v) { BroadcastMessage(m, v, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string m, SendMessageOptions o) { BroadcastMessage(m, null, o); }
-		public void BroadcastMessage(string m, object v, SendMessageOptions o)
-		{
-			bool any = Host.Send(this, m, v, false);
-			foreach (Transform ch in transform.children.ToArray()) { ch.gameObject.BroadcastMessage(m, v, SendMessageOptions.DontRequireReceiver); any = true; }
 		}
 
 		public static GameObject Find(string path)
@@ -196,23 +161,18 @@ namespace UnityEngine
 			}
 			return Host.objects.FirstOrDefault(g => g.name == path && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.objects.Where(g => g.tag == tag && g.activeInHierarchy).OrderBy(g => g.tagOrder).ToArray(); }
-		public static GameObject CreatePrimitive(PrimitiveType t) { GameObject g = new GameObject(t.ToString()); g.AddComponent<MeshRenderer>(); return g; }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
 	}
-
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Component : Object
 	{
@@ -223,42 +183,23 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 
-		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string t) { return gameObject.GetComponent(t); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public Component[] GetComponents(Type t) { return gameObject.GetComponents(t); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool i) { return gameObject.GetComponentInChildren<T>(i); }
-		public Component GetComponentInChildren(Type t) { return gameObject.GetComponentInChildren(t); }
-		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool i) { return gameObject.GetComponentsInChildren<T>(i); }
-		public Component[] GetComponentsInChildren(Type t, bool i = false) { return gameObject.GetComponentsInChildren(t, i); }
 		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-		public T[] GetComponentsInParent<T>() { return gameObject.GetComponentsInParent<T>(); }
 
 		public void SendMessage(string m) { gameObject.SendMessage(m); }
 		public void SendMessage(string m, object v) { gameObject.SendMessage(m, v); }
-		public void SendMessage(string m, SendMessageOptions o) { gameObject.SendMessage(m, o); }
-		public void SendMessage(string m, object v, SendMessageOptions o) { gameObject.SendMessage(m, v, o); }
 		public void SendMessageUpwards(string m) { gameObject.SendMessageUpwards(m); }
-		public void SendMessageUpwards(string m, object v) { gameObject.SendMessageUpwards(m, v); }
-		public void SendMessageUpwards(string m, object v, SendMessageOptions o) { gameObject.SendMessageUpwards(m, v, o); }
-		public void SendMessageUpwards(string m, SendMessageOptions o) { gameObject.SendMessageUpwards(m, o); }
-		public void BroadcastMessage(string m) { gameObject.BroadcastMessage(m); }
-		public void BroadcastMessage(string m, object v) { gameObject.BroadcastMessage(m, v); }
-		public void BroadcastMessage(string m, SendMessageOptions o) { gameObject.BroadcastMessage(m, o); }
-		public void BroadcastMessage(string m, object v, SendMessageOptions o) { gameObject.BroadcastMessage(m, v, o); }
 
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 		public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
 		public Collider2D collider2D { get { return gameObject.collider2D; } }
-		public Collider collider { get { return gameObject.collider; } }
-		public Animation animation { get { return gameObject.animation; } }
 		public Camera camera { get { return gameObject.camera; } }
-		public Light light { get { return gameObject.light; } }
 	}
 
 	public class Behaviour : Component
@@ -299,48 +240,12 @@ namespace UnityEngine
 		[NoCopy] internal bool awoken, started;
 		[NoCopy] internal List<Coroutine> coroutines = new List<Coroutine>();
 		[NoCopy] internal List<Host.Invocation> invokes = new List<Host.Invocation>();
-		public bool useGUILayout = true;
-
-		public static void print(object m) { Debug.Log(m); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine, null); }
-		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
-		public Coroutine StartCoroutine(string method, object value)
-		{
-			MethodInfo m = Host.FindMethod(GetType(), method);
-			if (m == null) { Debug.LogError("Coroutine '" + method + "' couldn't be started"); return null; }
-			IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-			Coroutine c = Host.StartRoutine(this, e, null);
-			if (c != null) c.wait = c.wait ?? null;
-			if (c != null) namedRoutines[c] = method;
-			return c;
-		}
-		[NoCopy] internal Dictionary<Coroutine, string> namedRoutines = new Dictionary<Coroutine, string>();
-		public void StopCoroutine(string method) { foreach (var kv in namedRoutines.Where(k => k.Value == method).ToList()) Host.StopRoutine(kv.Key); }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.Where(c => c.routine == routine).ToList()) Host.StopRoutine(c); }
-		public void StopCoroutine(Coroutine c) { if (c != null) Host.StopRoutine(c); }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) Host.StopRoutine(c); }
-
-		public void Invoke(string method, float time) { invokes.Add(new Host.Invocation { method = method, at = Time.time + time, repeat = -1 }); }
-		public void InvokeRepeating(string method, float time, float rate) { invokes.Add(new Host.Invocation { method = method, at = Time.time + time, repeat = rate }); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string method) { invokes.RemoveAll(i => i.method == method); }
-		public bool IsInvoking(string method) { return invokes.Any(i => i.method == method); }
-		public bool IsInvoking() { return invokes.Count > 0; }
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		/// <summary>As in Unity, the new asset gets Awake and OnEnable.</summary>
-		public static ScriptableObject CreateInstance(Type t)
-		{
-			ScriptableObject o = (ScriptableObject)Activator.CreateInstance(t, true);
-			Cloner.InitSerialized(o);
-			foreach (string m in new[] { "Awake", "OnEnable" }) Host.FindMethod(t, m)?.Invoke(o, null);
-			return o;
-		}
-	}
+	public class ScriptableObject : Object { }
 
 	/// <summary>The host side of the stand-in: builds scenes, steps frames and keeps the engine's state.</summary>
 	public static class Host
@@ -436,8 +341,6 @@ namespace UnityEngine
 				Call(m, i.method);
 			}
 		}
-
-		internal static Type FindType(string n) { return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(n)).FirstOrDefault(t => t != null); }
 
 		static Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 		internal static MethodInfo FindMethod(Type t, string name)

@@ -13,10 +13,6 @@ namespace UnityEngine
 	{
 		public static float time, deltaTime = 0.02f, fixedDeltaTime = 0.02f, timeScale = 1f;
 		public static int frameCount;
-		public static float realtimeSinceStartup { get { return time; } }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float unscaledDeltaTime { get { return deltaTime; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		internal static void Reset() { time = 0; deltaTime = 0.02f; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
 	}
 
@@ -24,18 +20,8 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild = true;
 		public static void Log(object m) { Console.WriteLine(m); }
-		public static void Log(object m, Object context) { Console.WriteLine(m); }
 		public static void LogWarning(object m) { Console.WriteLine("Warning: " + m); }
-		public static void LogWarning(object m, Object context) { LogWarning(m); }
 		public static void LogError(object m) { Console.WriteLine("Error: " + m); }
-		public static void LogError(object m, Object context) { LogError(m); }
-		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-		public static void Break() { }
 	}
 
 	public static class Gizmos
@@ -44,18 +30,14 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawWireCube(Vector3 c, Vector3 s) { }
 		public static void DrawSphere(Vector3 c, float r) { }
-		public static void DrawWireSphere(Vector3 c, float r) { }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, N = 110, S = 115, W = 119, Mouse0 = 323, Mouse1 = 324 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape = 27 }
+	public enum TouchPhase { Began }
 
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public float deltaTime;
-		public int tapCount;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 
@@ -66,16 +48,9 @@ namespace UnityEngine
 		static bool[] buttons = new bool[3], downs = new bool[3], ups = new bool[3];
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keyDowns = new HashSet<KeyCode>(), keyUps = new HashSet<KeyCode>();
 		public static Touch[] touches = new Touch[0];
-		public static bool multiTouchEnabled = true;
-		public static int touchCount { get { return touches.Length; } }
-		public static Touch GetTouch(int i) { return touches[i]; }
 		public static bool GetMouseButton(int b) { return buttons[b]; }
 		public static bool GetMouseButtonDown(int b) { return downs[b]; }
-		public static bool GetMouseButtonUp(int b) { return ups[b]; }
-		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return keyDowns.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return keyUps.Contains(k); }
-		public static bool anyKeyDown { get { return keyDowns.Count > 0 || downs.Any(d => d); } }
 
 		/// <summary>Host: presses or releases a mouse button at a screen point.</summary>
 		public static void SetMouseButton(int b, bool down, Vector3 position)
@@ -98,24 +73,14 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 1024, height = 768;
-		public static float dpi = 160;
-		public static bool fullScreen = true;
-		public static int sleepTimeout;
 	}
-
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	/// <summary>Levels are built by host-registered builders; opened URLs and Quit are recorded.</summary>
 	public static class Application
 	{
 		public static string loadedLevelName = "";
-		public static int loadedLevel;
 		public static bool isPlaying = true, isLoadingLevel;
 		public static string dataPath = Path.Combine(Directory.GetCurrentDirectory(), "Assets");
-		public static string persistentDataPath { get { return dataPath; } }
-		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static bool isEditor;
-		public static int targetFrameRate = -1;
 		public static readonly List<string> openedURLs = new List<string>();
 		public static bool quitCalled;
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
@@ -135,19 +100,14 @@ namespace UnityEngine
 			foreach (GameObject g in Host.objects.Where(g => g.transform.parent == null && !Host.keep.Contains(g)).ToList()) Host.DestroyNow(g);
 			LoadLevelAdditive(name);
 		}
-		public static void LoadLevel(int i) { LoadLevel(levels.Keys.ElementAtOrDefault(i) ?? i.ToString()); }
 		public static void LoadLevelAdditive(string name)
 		{
 			loadedLevelName = name;
 			if (levels.TryGetValue(name, out Action build)) Host.Scene(build);
 			else Debug.LogWarning("Level '" + name + "' has no builder");
 		}
-		public static AsyncOperation LoadLevelAdditiveAsync(string name) { LoadLevelAdditive(name); return new AsyncOperation(); }
-		public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); return new AsyncOperation(); }
 		internal static void Reset() { loadedLevelName = ""; openedURLs.Clear(); quitCalled = false; levels.Clear(); isLoadingLevel = false; }
 	}
-
-	public class AsyncOperation : YieldInstruction { public bool isDone = true; public float progress = 1f; }
 
 	/// <summary>Resources.Load returns what the host registered under a path.</summary>
 	public static class Resources
@@ -156,17 +116,12 @@ namespace UnityEngine
 		public static void Register(string path, Object asset) { assets[path] = asset; }
 		public static Object Load(string path) { assets.TryGetValue(path, out Object o); return o; }
 		public static Object Load(string path, Type t) { Object o = Load(path); return t.IsInstanceOfType(o) ? o : null; }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static void UnloadUnusedAssets() { }
 		internal static void Reset() { assets.Clear(); }
 	}
 
 	public struct LayerMask
 	{
-		public int value;
 		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 		/// <summary>Built-in layers keep Unity's numbers; other names get the next free layer from 8 on.</summary>
 		public static int NameToLayer(string n)
 		{
@@ -194,7 +149,6 @@ namespace UnityEngine
 	{
 		static readonly List<string> clicks = new List<string>();
 		public static readonly List<string> labels = new List<string>();
-		public static Color color = Color.white;
 		public static void Click(string label) { clicks.Add(label); }
 		public static bool Button(Rect r, string text)
 		{
@@ -205,13 +159,12 @@ namespace UnityEngine
 			return true;
 		}
 		public static void Label(Rect r, string text) { labels.Add(text); }
-		public static void Box(Rect r, string text) { labels.Add(text); }
 		internal static void EndFrame() { }
 		internal static void Reset() { clicks.Clear(); labels.Clear(); }
 	}
 
 	/// <summary>Reads file:// URLs directly and http(s) URLs with HttpClient.</summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		public string url;
@@ -237,11 +190,8 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { return isDone && data != null ? data : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); LoadImageIntoTexture(t); return t; } }
 		/// <summary>Takes the width and height of a PNG (the pixels stay blank: there is no decoder).</summary>
 		public void LoadImageIntoTexture(Texture2D tex)
 		{
@@ -249,6 +199,5 @@ namespace UnityEngine
 			if (b.Length < 24 || b[1] != 'P' || b[2] != 'N' || b[3] != 'G') { tex.Resize(8, 8); return; }
 			tex.Resize((b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19], (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23]);
 		}
-		public void Dispose() { }
 	}
 }

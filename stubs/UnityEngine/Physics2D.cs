@@ -8,41 +8,18 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
-	public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
-	public enum RigidbodySleepMode2D { NeverSleep, StartAwake, StartAsleep }
-	public enum CollisionDetectionMode2D { None, Continuous }
 
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float angularVelocity, mass = 1f, gravityScale = 1f, drag, angularDrag = 0.05f, inertia = 1f;
-		public bool isKinematic, fixedAngle, simulated = true;
-		public RigidbodyInterpolation2D interpolation;
-		public RigidbodySleepMode2D sleepMode;
-		public CollisionDetectionMode2D collisionDetectionMode;
-		bool sleeping;
-		public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-		public float rotation { get { return transform.eulerAngles.z; } set { transform.eulerAngles = new Vector3(0, 0, value); } }
-		public void AddForce(Vector2 f) { AddForce(f, ForceMode2D.Force); }
+		public float angularVelocity, mass = 1f, gravityScale = 1f, inertia = 1f;
+		public bool isKinematic, fixedAngle;
 		public void AddForce(Vector2 f, ForceMode2D mode) { if (isKinematic) return; velocity += f / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime); }
-		public void AddTorque(float t) { AddTorque(t, ForceMode2D.Force); }
-		public void AddTorque(float t, ForceMode2D mode) { if (isKinematic) return; angularVelocity += t / inertia * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime); }
-		public void AddForceAtPosition(Vector2 f, Vector2 p) { AddForce(f); }
-		public void MovePosition(Vector2 p) { position = p; }
-		public void MoveRotation(float a) { rotation = a; }
-		public void Sleep() { sleeping = true; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
-		public bool IsAwake() { return !sleeping; }
 	}
-
-	public class PhysicsMaterial2D : Object { public float friction = 0.4f, bounciness; }
 
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public PhysicsMaterial2D sharedMaterial;
-		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public virtual bool OverlapPoint(Vector2 p) { return enabled && gameObject.activeInHierarchy && bounds.Contains(new Vector3(p.x, p.y, bounds.center.z)); }
 		internal static Vector3 Scale(Transform t) { Vector3 s = t.lossyScale; return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), 1); }
@@ -51,7 +28,7 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one, offset;
-		public Vector2 center { get { return offset; } set { offset = value; } }
+		public Vector2 center { get { return offset; } }
 		public override Bounds bounds
 		{
 			get { Vector3 s = Scale(transform); return new Bounds(transform.TransformPoint(offset), new Vector3(size.x * s.x, size.y * s.y, 0)); }
@@ -68,7 +45,7 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f;
 		public Vector2 offset;
-		public Vector2 center { get { return offset; } set { offset = value; } }
+		public Vector2 center { get { return offset; } }
 		float WorldRadius { get { Vector3 s = Scale(transform); return radius * Mathf.Max(s.x, s.y); } }
 		public override Bounds bounds { get { float r = WorldRadius; return new Bounds(transform.TransformPoint(offset), new Vector3(2 * r, 2 * r, 0)); } }
 		public override bool OverlapPoint(Vector2 p)
@@ -84,9 +61,6 @@ namespace UnityEngine
 	{
 		public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
 		public Vector2 offset;
-		public int pathCount = 1;
-		public Vector2[] GetPath(int i) { return points; }
-		public void SetPath(int i, Vector2[] p) { points = p; }
 		public override Bounds bounds
 		{
 			get
@@ -98,44 +72,26 @@ namespace UnityEngine
 		}
 	}
 
-	public class EdgeCollider2D : Collider2D { public Vector2[] points = new Vector2[0]; }
-
-	/// <summary>3D collider, only as the type of the unused shortcut.</summary>
-	public class Collider : Component { public bool enabled = true, isTrigger; }
-
 	public struct ContactPoint2D
 	{
 		public Vector2 point, normal;
-		public Collider2D collider, otherCollider;
 	}
 
 	/// <summary>What the host hands with OnCollisionEnter2D: the other collider and the contacts.</summary>
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public ContactPoint2D[] contacts = new ContactPoint2D[0];
-		public Vector2 relativeVelocity;
-		public bool enabled = true;
 	}
-
-	public struct JointMotor2D { public float motorSpeed, maxMotorTorque; }
-	public struct JointAngleLimits2D { public float min, max; }
 
 	public class Joint2D : Behaviour
 	{
 		public Rigidbody2D connectedBody;
-		public bool enableCollision;
-		public Vector2 anchor, connectedAnchor;
 	}
 	public class AnchoredJoint2D : Joint2D { }
-	public class DistanceJoint2D : AnchoredJoint2D { public float distance = 1f; public bool maxDistanceOnly; }
-	public class SpringJoint2D : AnchoredJoint2D { public float distance = 1f, dampingRatio, frequency; }
-	public class HingeJoint2D : AnchoredJoint2D { public bool useMotor, useLimits; public JointMotor2D motor; public JointAngleLimits2D limits; }
-	public class SliderJoint2D : AnchoredJoint2D { public bool useMotor; public JointMotor2D motor; }
-	public class WheelJoint2D : AnchoredJoint2D { public bool useMotor; public JointMotor2D motor; }
+	public class DistanceJoint2D : AnchoredJoint2D { }
+	public class WheelJoint2D : AnchoredJoint2D { public bool useMotor; }
 
 	public struct RaycastHit2D
 	{
@@ -143,18 +99,13 @@ namespace UnityEngine
 		public Vector2 point, normal, centroid;
 		public float distance, fraction;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
 	}
 
 	/// <summary>Hit-tests active colliders: a ray with no direction tests its origin point.</summary>
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-		public static Vector2 gravity = new Vector2(0, -9.81f);
 		public static bool queriesHitTriggers = true;
-		public static bool raycastsHitTriggers { get { return queriesHitTriggers; } set { queriesHitTriggers = value; } }
 
 		static IEnumerable<Collider2D> Colliders(int mask)
 		{
@@ -165,18 +116,9 @@ namespace UnityEngine
 		public static Collider2D OverlapPoint(Vector2 p, int mask) { return OverlapPointAll(p, mask).FirstOrDefault(); }
 		public static Collider2D[] OverlapPointAll(Vector2 p) { return OverlapPointAll(p, DefaultRaycastLayers); }
 		public static Collider2D[] OverlapPointAll(Vector2 p, int mask) { return Colliders(mask).Where(c => c.OverlapPoint(p)).OrderByDescending(c => -c.transform.position.z).ToArray(); }
-		public static Collider2D OverlapCircle(Vector2 p, float r) { return OverlapCircleAll(p, r).FirstOrDefault(); }
-		public static Collider2D[] OverlapCircleAll(Vector2 p, float r) { return OverlapCircleAll(p, r, DefaultRaycastLayers); }
-		public static Collider2D[] OverlapCircleAll(Vector2 p, float r, int mask)
-		{
-			return Colliders(mask).Where(c => { Bounds b = c.bounds; b.Expand(2 * r); return b.Contains(new Vector3(p.x, p.y, b.center.z)); }).ToArray();
-		}
 
 		public static RaycastHit2D Raycast(Vector2 o, Vector2 d) { return Raycast(o, d, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit2D Raycast(Vector2 o, Vector2 d, float dist) { return Raycast(o, d, dist, DefaultRaycastLayers); }
 		public static RaycastHit2D Raycast(Vector2 o, Vector2 d, float dist, int mask) { return RaycastAll(o, d, dist, mask).FirstOrDefault(); }
-		public static RaycastHit2D[] RaycastAll(Vector2 o, Vector2 d) { return RaycastAll(o, d, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit2D[] RaycastAll(Vector2 o, Vector2 d, float dist) { return RaycastAll(o, d, dist, DefaultRaycastLayers); }
 		public static RaycastHit2D[] RaycastAll(Vector2 o, Vector2 d, float dist, int mask)
 		{
 			List<RaycastHit2D> hits = new List<RaycastHit2D>();
@@ -193,8 +135,6 @@ namespace UnityEngine
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
-		public static RaycastHit2D Linecast(Vector2 a, Vector2 b) { return Raycast(a, b - a, (b - a).magnitude); }
-		public static RaycastHit2D Linecast(Vector2 a, Vector2 b, int mask) { return Raycast(a, b - a, (b - a).magnitude, mask); }
 
 		/// <summary>Distance along the ray to the box, or -1.</summary>
 		static float Entry(Bounds b, Vector2 o, Vector2 d)
@@ -211,9 +151,5 @@ namespace UnityEngine
 			}
 			return tmin;
 		}
-		public static void IgnoreCollision(Collider2D a, Collider2D b) { }
-		public static void IgnoreCollision(Collider2D a, Collider2D b, bool i) { }
-		public static void IgnoreLayerCollision(int a, int b) { }
-		public static void IgnoreLayerCollision(int a, int b, bool i) { }
 	}
 }
