@@ -169,13 +169,12 @@ namespace UnityEngine
 		public float length = 1f;
 	}
 
-	/// <summary>Plays nothing; remembers its clip, whether it plays (until Stop, or the clip's length without loop) and its one-shots.</summary>
+	/// <summary>Plays nothing; remembers its clip, and whether it plays (until Stop, or the clip's length without loop).</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
 		public bool loop, playOnAwake = true, mute;
-		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 		public int playCount;
 		bool playing;
 		float startedAt, seek;
@@ -196,11 +195,11 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool enableEmission = true;
-		bool playing, paused;
+		bool playing;
 		public int playCount, clearCount;
-		public bool isPlaying { get { return playing && !paused; } }
+		public bool isPlaying { get { return playing; } }
 		public void Play() { Play(true); }
-		public void Play(bool withChildren) { playing = true; paused = false; playCount++; if (withChildren) foreach (ParticleSystem p in Children()) p.Play(false); }
+		public void Play(bool withChildren) { playing = true; playCount++; if (withChildren) foreach (ParticleSystem p in Children()) p.Play(false); }
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { playing = false; if (withChildren) foreach (ParticleSystem p in Children()) p.Stop(false); }
 		public void Clear() { Clear(true); }

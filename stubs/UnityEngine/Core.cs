@@ -239,7 +239,6 @@ namespace UnityEngine
 	{
 		[NoCopy] internal bool awoken, started;
 		[NoCopy] internal List<Coroutine> coroutines = new List<Coroutine>();
-		[NoCopy] internal List<Host.Invocation> invokes = new List<Host.Invocation>();
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine, null); }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) Host.StopRoutine(c); }
@@ -251,7 +250,6 @@ namespace UnityEngine
 	public static class Host
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
-		internal static HashSet<GameObject> keep = new HashSet<GameObject>();
 		internal static List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
 		internal static bool loading;
 		static List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
@@ -259,12 +257,11 @@ namespace UnityEngine
 		/// <summary>Frames and FixedUpdates stepped so far.</summary>
 		public static int frameCount;
 
-		internal class Invocation { public string method; public float at; public float repeat; }
 
 		/// <summary>Clears every object, the clock, input, loaded levels and the host's registrations.</summary>
 		public static void Reset()
 		{
-			objects.Clear(); keep.Clear(); destroyQueue.Clear(); pendingAwake.Clear();
+			objects.Clear(); destroyQueue.Clear(); pendingAwake.Clear();
 			loading = false; frameCount = 0; fixedAccumulator = 0;
 			Time.Reset(); Input.Reset(); Application.Reset(); Resources.Reset(); GUI.Reset(); Screen.width = 1024; Screen.height = 768; Texture2D.ScreenPixel = (x, y) => Color.white;
 			Random.seed = 0;
@@ -287,7 +284,7 @@ namespace UnityEngine
 			if (!was) foreach (GameObject g in objects.Skip(from).ToList()) if (g.transform.parent == null || objects.IndexOf(g.transform.parent.gameObject) < from) RefreshActive(g);
 		}
 
-		/// <summary>Steps one frame of dt seconds: Start (before the first FixedUpdate, as in Unity), FixedUpdate, Update, coroutines, Invoke, LateUpdate, end of frame, OnGUI, destroys.</summary>
+		/// <summary>Steps one frame of dt seconds: Start (before the first FixedUpdate, as in Unity), FixedUpdate, Update, coroutines, LateUpdate, end of frame, OnGUI, destroys.</summary>
 		public static void Step(float dt = 0.02f)
 		{
 			Time.deltaTime = dt;
@@ -305,7 +302,6 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour m in Live()) { if (!m.started) { m.started = true; CallStart(m); } Call(m, "Update"); }
 			Resume(c => !(c.wait is WaitForFixedUpdate) && !(c.wait is WaitForEndOfFrame));
-			foreach (MonoBehaviour m in Live()) RunInvokes(m);
 			foreach (MonoBehaviour m in Live()) Call(m, "LateUpdate");
 			Resume(c => c.wait is WaitForEndOfFrame);
 			foreach (MonoBehaviour m in Live()) Call(m, "OnGUI");
@@ -331,15 +327,6 @@ namespace UnityEngine
 			if (mi == null) return;
 			object r = Invoke(m, mi, null);
 			if (r is IEnumerator e) StartRoutine(m, e, null);
-		}
-		static void RunInvokes(MonoBehaviour m)
-		{
-			foreach (Invocation i in m.invokes.ToList())
-			{
-				if (i.at > Time.time + 1e-5f || !m.invokes.Contains(i)) continue;
-				if (i.repeat >= 0) i.at += Mathf.Max(i.repeat, 1e-4f); else m.invokes.Remove(i);
-				Call(m, i.method);
-			}
 		}
 
 		static Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
@@ -426,7 +413,7 @@ namespace UnityEngine
 				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy");
 				// As in Unity, the children still stand while their parent's OnDestroy runs.
 				foreach (Transform ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
-				foreach (Component c in g.components) { c.destroyed = true; if (c is MonoBehaviour m) { m.coroutines.Clear(); m.invokes.Clear(); } }
+				foreach (Component c in g.components) { c.destroyed = true; if (c is MonoBehaviour m) m.coroutines.Clear(); }
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
 				g.destroyed = true;
 				objects.Remove(g);
@@ -437,7 +424,7 @@ namespace UnityEngine
 				{
 					if (m.gameObject.activeInHierarchy && m.awoken && m.enabled) Call(m, "OnDisable");
 					if (m.awoken) Call(m, "OnDestroy");
-					m.coroutines.Clear(); m.invokes.Clear();
+					m.coroutines.Clear();
 				}
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);

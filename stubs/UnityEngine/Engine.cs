@@ -45,8 +45,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Vector3 mousePosition;
-		static bool[] buttons = new bool[3], downs = new bool[3], ups = new bool[3];
-		static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keyDowns = new HashSet<KeyCode>(), keyUps = new HashSet<KeyCode>();
+		static bool[] buttons = new bool[3], downs = new bool[3];
+		static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keyDowns = new HashSet<KeyCode>();
 		public static Touch[] touches = new Touch[0];
 		public static bool GetMouseButton(int b) { return buttons[b]; }
 		public static bool GetMouseButtonDown(int b) { return downs[b]; }
@@ -57,16 +57,15 @@ namespace UnityEngine
 		{
 			mousePosition = position;
 			if (down && !buttons[b]) downs[b] = true;
-			if (!down && buttons[b]) ups[b] = true;
 			buttons[b] = down;
 		}
 		/// <summary>Host: presses (down) or releases a key.</summary>
 		public static void SetKey(KeyCode k, bool down)
 		{
 			if (down && keys.Add(k)) keyDowns.Add(k);
-			if (!down && keys.Remove(k)) keyUps.Add(k);
+			if (!down) keys.Remove(k);
 		}
-		internal static void EndFrame() { for (int i = 0; i < 3; i++) downs[i] = ups[i] = false; keyDowns.Clear(); keyUps.Clear(); }
+		internal static void EndFrame() { for (int i = 0; i < 3; i++) downs[i] = false; keyDowns.Clear(); }
 		internal static void Reset() { EndFrame(); buttons = new bool[3]; keys.Clear(); touches = new Touch[0]; mousePosition = Vector3.zero; }
 	}
 
@@ -79,7 +78,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName = "";
-		public static bool isPlaying = true, isLoadingLevel;
+		public static bool isPlaying = true;
 		public static string dataPath = Path.Combine(Directory.GetCurrentDirectory(), "Assets");
 		public static readonly List<string> openedURLs = new List<string>();
 		public static bool quitCalled;
@@ -95,18 +94,13 @@ namespace UnityEngine
 			Debug.Log("Application.Quit");
 			foreach (GameObject g in Host.objects.Where(g => g.activeInHierarchy).ToList()) Host.Send(g, "OnApplicationQuit", null, false);
 		}
-		public static void LoadLevel(string name)
-		{
-			foreach (GameObject g in Host.objects.Where(g => g.transform.parent == null && !Host.keep.Contains(g)).ToList()) Host.DestroyNow(g);
-			LoadLevelAdditive(name);
-		}
 		public static void LoadLevelAdditive(string name)
 		{
 			loadedLevelName = name;
 			if (levels.TryGetValue(name, out Action build)) Host.Scene(build);
 			else Debug.LogWarning("Level '" + name + "' has no builder");
 		}
-		internal static void Reset() { loadedLevelName = ""; openedURLs.Clear(); quitCalled = false; levels.Clear(); isLoadingLevel = false; }
+		internal static void Reset() { loadedLevelName = ""; openedURLs.Clear(); quitCalled = false; levels.Clear(); }
 	}
 
 	/// <summary>Resources.Load returns what the host registered under a path.</summary>
