@@ -24,19 +24,19 @@ public class TriggerBackFromPlayer : MonoBehaviour
 
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		ObjectAttach pItem = GetItem(other);
-		if (pItem == null)
-			return;
-		if (pItem.IsDraging)
-		{
-			if (!heldInside.Contains(pItem.gameObject))
-				heldInside.Add(pItem.gameObject);
-			return;
-		}
-		pChar.TriggerBack(other.gameObject);
+		Take(other, false);
 	}
 
 	void OnTriggerStay2D(Collider2D other)
+	{
+		Take(other, true);
+	}
+
+	/// <summary>
+	/// A free item is handed on entering; one that came in held is handed once, when let go of here,
+	/// so an item the character refuses is not retried every step.
+	/// </summary>
+	void Take(Collider2D other, bool onlyDropped)
 	{
 		ObjectAttach pItem = GetItem(other);
 		if (pItem == null)
@@ -47,8 +47,7 @@ public class TriggerBackFromPlayer : MonoBehaviour
 				heldInside.Add(pItem.gameObject);
 			return;
 		}
-		// Dropped on the character: handed once, so an item it refuses is not retried every step.
-		if (heldInside.Remove(pItem.gameObject))
+		if (!onlyDropped || heldInside.Remove(pItem.gameObject))
 			pChar.TriggerBack(other.gameObject);
 	}
 
