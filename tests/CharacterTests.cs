@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using TouchScript;
 using TouchScript.Gestures;
 using UnityEngine;
@@ -184,7 +183,7 @@ public class CharacterTests : GameTest
 			area = Make("Area", typeof(BoxCollider2D), typeof(CharacterAnimationArea));
 			area.GetComponent<CharacterAnimationArea>().characterInteraction = bath;
 			water = Make("Pond", typeof(BoxCollider2D), typeof(PlayerSwim));
-			typeof(PlayerSwim).GetField("waterBlock", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(water.GetComponent<PlayerSwim>(), waterBlock = Make("Sea"));
+			Set(water.GetComponent<PlayerSwim>(), "waterBlock", waterBlock = Make("Sea"));
 		});
 		Assert.False(pigToy.activeSelf);
 		area.SendMessage("OnTriggerStay2D", cochon.collider2D);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using TouchScript;
 using TouchScript.Gestures;
 using UnityEngine;
@@ -142,7 +141,7 @@ public class ObjectTests : GameTest
 		{
 			MainCamera();
 			cup = Item("Cup", Block("Home"), typeof(Rangeable));
-			typeof(Rangeable).GetField("ratio", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cup.GetComponent<Rangeable>(), 0.5f);
+			Set(cup.GetComponent<Rangeable>(), "ratio", 0.5f);
 			shelf = Make("Shelf", typeof(BoxCollider2D), typeof(Rangement)).GetComponent<Rangement>();
 			shelf.transform.position = new Vector3(3, 2, 0);
 		});
@@ -218,9 +217,8 @@ public class ObjectTests : GameTest
 	static BasketBall Hoop()
 	{
 		BasketBall b = Make("Hoop", typeof(BoxCollider2D), typeof(AudioSource), typeof(BasketBall)).GetComponent<BasketBall>();
-		foreach (var f in new Dictionary<string, object> { { "pTarget", Make("Board", typeof(Animator)) }, { "pBasket", Make("Net", typeof(Animator)) }, { "Unite", Make("U", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>() },
-			{ "Decade", Make("D", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>() }, { "audioSource", b.audio }, { "delay_GoUp", 4f }, { "delayIncraseScore", 0.5f } })
-			typeof(BasketBall).GetField(f.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(b, f.Value);
+		Set(b, "pTarget", Make("Board", typeof(Animator)), "pBasket", Make("Net", typeof(Animator)), "Unite", Make("U", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>(),
+			"Decade", Make("D", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>(), "audioSource", b.audio, "delay_GoUp", 4f, "delayIncraseScore", 0.5f);
 		b.numbers = new Sprite[10];
 		for (int i = 0; i < 10; i++) b.numbers[i] = new Sprite { name = "d" + i };
 		return b;
