@@ -247,6 +247,7 @@ public class CharacterTests : GameTest
 			AudioSourceManager mgr = Make("Audio", typeof(AudioSource), typeof(AudioSourceManager)).GetComponent<AudioSourceManager>();
 			mgr.Target = mgr.gameObject;
 			mgr.instrumentRef = shared = mgr.audio;
+			shared.clip = new AudioClip(); shared.loop = true;
 			lapin = Character("Lapin");
 			pango = Character("Pango");
 			// The enum names no instrument yet: unlisted instruments all read as -1, which Pango can't play.
@@ -260,12 +261,12 @@ public class CharacterTests : GameTest
 			phono.GetComponent<PhonographeMusics>().musics = new[] { new AudioClip { name = "Phonographe_Polka" }, new AudioClip { name = "Phonographe_Swing" } };
 			phono.GetComponent<PhonographeMusics>().pArea = area.GetComponent<CharacterAnimationArea>();
 		});
-		shared.Play();
 		Host.Run(1.5f);
 		Touch(lapin, guitar);
 		Touch(pango, drum);
 		Assert.Same(bad, drum.audio.clip);
 		Assert.True(guitar.audio.isPlaying && guitar.audio.loop && guitar.audio.clip == good);
+		Assert.Equal(0.52f, shared.time, 3);
 		Assert.Equal(shared.time, guitar.audio.time, 3);
 		Assert.Equal("Using", guitar.GetComponent<Animator>().state);
 		Drag(guitar);

@@ -89,7 +89,9 @@ public class DayNightTests : GameTest
 			signText = Sprite("Text", sign.transform);
 			moon = Sprite("Moonlight", block.transform, "DiplayDuringNight");
 			floor = Sprite("Floor", house.transform);
-			kid = Sprite("Kid", null);
+			// The level gave the kid no material (so the default sprite one), and a tint that no other test caches in the blocks' static materials.
+			kid = Make("Kid", typeof(SpriteRenderer));
+			S.characterWithoutLight = new Color(0.61f, 0.62f, 0.83f);
 			kid.layer = LayerMask.NameToLayer("CharacterOutside");
 			ball = Loose("Ball");
 			Set(block, "OutsideObjects", new List<GameObject> { house, moon });

@@ -282,15 +282,17 @@ public class HouseTests : GameTest
 	[Fact]
 	public void TapsCycleTheWallpaperKeepingItsTintAndTheBackdropColour()
 	{
-		ChangeWallpapers w = null;
+		ChangeWallpapers w = null, hall = null;
 		ChangeBackColor back = null;
 		Camera cam = null;
 		Host.Scene(() =>
 		{
 			cam = MainCamera().camera;
 			w = Sp("Wall", null, Box, typeof(ChangeWallpapers)).GetComponent<ChangeWallpapers>();
-			Set(w, "materialslist", new[] { new Material(Shader.Find("Flowers")), new Material(Shader.Find("Stripes")) });
-			Set(w, "clip", new AudioClip());
+			Material[] list = { new Material(Shader.Find("Flowers")), new Material(Shader.Find("Stripes")) };
+			Set(w, "materialslist", list, "clip", new AudioClip());
+			hall = Sp("Hall", null, Box, typeof(ChangeWallpapers)).GetComponent<ChangeWallpapers>();
+			Set(hall, "materialslist", list, "clip", new AudioClip());
 			back = Add<ChangeBackColor>("Paint", Box);
 			back.cameraAtelier = cam; back.baseColor = Color.white; back.backColor = new[] { Color.red, Color.blue };
 		});
@@ -300,6 +302,7 @@ public class HouseTests : GameTest
 		Tap(w.gameObject);
 		Assert.Equal("Stripes", w.renderer.material.name);
 		Assert.Equal(night, w.renderer.material.color);
+		Assert.Equal(Color.white, hall.renderer.material.color);
 		Tap(w.gameObject);
 		Assert.Equal("Flowers", w.renderer.material.name);
 		foreach (Color c in new[] { Color.white, Color.red, Color.blue, Color.white, Color.red })

@@ -82,11 +82,11 @@ namespace UnityEngine
 		bool owned;
 		public string sortingLayerName { get { return SortingLayers.Name(sortingLayerID); } set { sortingLayerID = SortingLayers.Id(value); } }
 		public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; owned = false; } }
-		/// <summary>As in Unity, the first read of material gives this renderer its own copy.</summary>
+		/// <summary>As in Unity, the first read of material gives this renderer its own copy; assigning it holds the material given, as sharedMaterial does.</summary>
 		public Material material
 		{
 			get { if (!owned) { shared = shared.Select(m => m == null ? null : new Material(m)).ToArray(); owned = true; } if (shared.Length == 0) shared = new[] { new Material((Shader)null) }; return shared[0]; }
-			set { shared = new[] { value }; owned = true; }
+			set { sharedMaterial = value; }
 		}
 		public Material[] materials { get { Material m = material; return shared; } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
@@ -96,6 +96,9 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
+		/// <summary>As in Unity, a sprite renderer starts with the default sprite material, one for all.</summary>
+		internal static Material spritesDefault;
+		public SpriteRenderer() { sharedMaterial = spritesDefault ?? (spritesDefault = new Material(Shader.Find("Sprites/Default")) { name = "Sprites-Default" }); }
 		public Sprite sprite;
 		public Color color = Color.white;
 		public override Bounds bounds
@@ -169,7 +172,7 @@ namespace UnityEngine
 		public float length = 1f;
 	}
 
-	/// <summary>Plays nothing; remembers its clip, and whether it plays (until Stop, or the clip's length without loop).</summary>
+	/// <summary>Plays nothing; remembers its clip, and whether it plays (from Play or its awake, until Stop, or the clip's length without loop).</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -178,12 +181,15 @@ namespace UnityEngine
 		public int playCount;
 		bool playing;
 		float startedAt, seek;
-		/// <summary>As in Unity, a time set before Play is where Play starts.</summary>
-		public float time { get { return playing ? Time.time - startedAt : 0f; } set { startedAt = Time.time - value; seek = value; } }
+		/// <summary>As in Unity, a time set before Play is where Play starts; a looping source's time stays within its clip.</summary>
+		public float time { get { float t = playing ? Time.time - startedAt : 0f; return loop && clip != null ? t % clip.length : t; } set { startedAt = Time.time - value; seek = value; } }
 		public bool isPlaying { get { return playing && enabled && gameObject.activeInHierarchy && (loop || clip == null || Time.time - startedAt < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f)); } }
 		public void Play() { playing = true; startedAt = Time.time - seek; seek = 0; playCount++; }
 		public void PlayDelayed(float d) { playing = true; startedAt = Time.time + d; playCount++; }
 		public void Stop() { playing = false; seek = 0; }
+		[NoCopy] bool awake;
+		/// <summary>As in Unity, a source with playOnAwake and a clip plays when it becomes active (enabled, its object active).</summary>
+		internal void Wake() { bool on = isActiveAndEnabled; if (on && !awake && playOnAwake && clip != null) Play(); awake = on; }
 		public static readonly List<AudioClip> playedAtPoint = new List<AudioClip>();
 		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { playedAtPoint.Add(c); }
 	}

@@ -214,6 +214,7 @@ namespace UnityEngine
 				m_Enabled = value;
 				if (this is MonoBehaviour mb && gameObject != null && gameObject.activeInHierarchy && mb.awoken && !Host.loading)
 					Host.Call(mb, value ? "OnEnable" : "OnDisable");
+				else if (this is AudioSource a && gameObject != null && !Host.loading) a.Wake();
 			}
 		}
 		internal bool RawEnabled { get { return m_Enabled; } set { m_Enabled = value; } }
@@ -263,7 +264,7 @@ namespace UnityEngine
 		{
 			objects.Clear(); destroyQueue.Clear(); pendingAwake.Clear();
 			loading = false; frameCount = 0; fixedAccumulator = 0;
-			Time.Reset(); Input.Reset(); Application.Reset(); Resources.Reset(); GUI.Reset(); Screen.width = 1024; Screen.height = 768; Texture2D.ScreenPixel = (x, y) => Color.white;
+			Time.Reset(); Input.Reset(); Application.Reset(); Resources.Reset(); GUI.Reset(); Screen.width = 1024; Screen.height = 768; Texture2D.ScreenPixel = (x, y) => Color.white; SpriteRenderer.spritesDefault = null;
 			Random.seed = 0;
 			if (ResetHooks != null) ResetHooks();
 		}
@@ -378,6 +379,7 @@ namespace UnityEngine
 				if (loading) return;
 				if (c.gameObject.activeInHierarchy) Wake(m);
 			}
+			else if (c is AudioSource a && !loading) a.Wake();
 		}
 		static void Wake(MonoBehaviour m)
 		{
@@ -389,6 +391,7 @@ namespace UnityEngine
 		internal static void RefreshActive(GameObject g)
 		{
 			if (loading) return;
+			foreach (AudioSource a in g.GetComponents<AudioSource>()) a.Wake();
 			bool now = g.activeInHierarchy;
 			if (now == g.wasActive && g.components.OfType<MonoBehaviour>().All(m => m.awoken || !now)) { foreach (Transform ch in g.transform.children.ToArray()) RefreshActive(ch.gameObject); return; }
 			g.wasActive = now;
