@@ -17,9 +17,8 @@ public class BlockSave : MonoBehaviour {
 	{
 	    try
 	    {
-	        // The path is relative to the working directory, so it only resolves where an Assets
-	        // folder sits beside it. A missing file throws and is logged below.
-	        XmlReader xr = XmlReader.Create("Assets/Saves/Blocks/" + gameObject.name + ".xml");
+	        // A missing file throws and is logged below.
+	        XmlReader xr = XmlReader.Create(Application.dataPath + "/Saves/Blocks/" + gameObject.name + ".xml");
 	        // The two bare Read calls skip the document root and its first child blind, so the
 	        // file layout must match what OnDestroy writes.
 	        xr.Read();//Go to SaveBlock
@@ -61,7 +60,8 @@ public class BlockSave : MonoBehaviour {
 	    {
 	        // Overwrites the same file OnEnable reads. Only direct children are saved, under their
 	        // name with any (Clone) suffix stripped.
-	        XmlWriter xw = XmlWriter.Create("Assets/Saves/Blocks/" + gameObject.name + ".xml");
+	        Directory.CreateDirectory(Application.dataPath + "/Saves/Blocks/");
+	        XmlWriter xw = XmlWriter.Create(Application.dataPath + "/Saves/Blocks/" + gameObject.name + ".xml");
 	        try
 	        {
 	            xw.WriteStartElement("block");

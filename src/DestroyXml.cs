@@ -2,7 +2,7 @@ using UnityEngine;
 using System.IO;
 
 /// <summary>
-/// On quit, deletes every file under Assets/Saves, a path relative to the working directory.
+/// On quit, deletes every file under Application.dataPath/Saves.
 /// </summary>
 public class DestroyXml : MonoBehaviour {
 
@@ -10,7 +10,7 @@ public class DestroyXml : MonoBehaviour {
 	private void OnApplicationQuit(){
 
 		
-        DirectoryInfo info = new DirectoryInfo("Assets/Saves/");
+        DirectoryInfo info = new DirectoryInfo(Application.dataPath + "/Saves/");
         FileInfo[] fileInfo = info.GetFiles("*", SearchOption.AllDirectories);
 
         foreach (FileInfo file in fileInfo)

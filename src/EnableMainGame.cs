@@ -75,7 +75,7 @@ public class EnableMainGame : MonoBehaviour {
 				touchTruc.SetActive(true);
 				}
 
-		// Waits until the fade's _Ttime drops to 0.01 or below.
+		// Waits until the fade's _Ttime drops to 0.01 or below, then shows the UI hidden above.
 		if(displayUIAtEnd)
 			{
 			transition = Camera.main.gameObject.GetComponent<CameraFade>().pTarget;
@@ -84,6 +84,8 @@ public class EnableMainGame : MonoBehaviour {
 				yield return new WaitForEndOfFrame();
 				pTransition = transition.renderer.materials[0].GetFloat("_Ttime");
 			}while(pTransition > 0.01f);
+			if(Application.loadedLevelName != "Menu")
+				MyUI.SetActive(true);
 			}
 		}
 	

@@ -157,7 +157,7 @@ public class WorldTests : GameTest
 			e.ScrollerD = Make("ScrollD");
 		});
 		Host.Frames(2);
-		Assert.True(world.activeInHierarchy && cam.activeSelf);
+		Assert.True(world.activeInHierarchy && cam.activeSelf && ui.activeSelf);
 		Assert.Same(cam.GetComponent<CameraLayer2D>(), TouchManager.Instance.Layers[0]);
 		UnityEngine.Object.FindObjectOfType<UIGame>().OnExit();
 		Host.Run(1.5f);
@@ -282,9 +282,8 @@ public class WorldTests : GameTest
 	[Fact]
 	public void ABlockSavesItsChildrenWhenDestroyedAndANewInstanceRestoresThemOnce()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid()), was = Directory.GetCurrentDirectory();
-		Directory.CreateDirectory(Path.Combine(dir, "Assets/Saves/Blocks"));
-		Directory.SetCurrentDirectory(dir);
+		string dir = Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid()), was = Application.dataPath;
+		Directory.CreateDirectory(Application.dataPath = dir);
 		try
 		{
 			Resources.Register("Tree", Make("Tree"));
@@ -295,7 +294,8 @@ public class WorldTests : GameTest
 			Child("Left", block);
 			UnityEngine.Object.Destroy(block);
 			Host.Step();
-			Assert.Contains("<obj><string>Tree</string>", File.ReadAllText("Assets/Saves/Blocks/Bloc3(Clone).xml"));
+			Assert.Contains("<obj><string>Tree</string>", File.ReadAllText(dir + "/Saves/Blocks/Bloc3(Clone).xml"));
+			Assert.False(Directory.Exists("Assets"));
 			block = Make("Bloc3(Clone)", typeof(BlockSave));
 			block.transform.position = new Vector3(40, 0, 0);
 			Assert.Equal(new Vector3(43, 1, 0), block.transform.Find("Tree(Clone)").position);
@@ -304,9 +304,9 @@ public class WorldTests : GameTest
 			Assert.Single(block.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Tree"));
 			Make("Saves", typeof(DestroyXml));
 			Application.Quit();
-			Assert.False(File.Exists("Assets/Saves/Blocks/Bloc3(Clone).xml"));
+			Assert.False(File.Exists(dir + "/Saves/Blocks/Bloc3(Clone).xml"));
 		}
-		finally { Directory.SetCurrentDirectory(was); Directory.Delete(dir, true); }
+		finally { Application.dataPath = was; Directory.Delete(dir, true); }
 	}
 
 	[Fact]
