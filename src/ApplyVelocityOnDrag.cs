@@ -51,8 +51,8 @@ public class ApplyVelocityOnDrag : ExtendedTouchable {
 		// Flips the summed rate and scales it down by 10.
 		velocity /= -10f;
 		
-		// Caps each component at 10; negative components are not limited.
-		rigidbody2D.velocity = Vector2.Min(velocity, new Vector2(10.0f, 10.0f));
+		// Caps each component at 10 either way.
+		rigidbody2D.velocity = new Vector2(Mathf.Clamp(velocity.x, -10.0f, 10.0f), Mathf.Clamp(velocity.y, -10.0f, 10.0f));
 	}
 	
 	void Update() {

@@ -106,6 +106,7 @@ public class DoorWahingMachine : DoorOpen
 
             // Fixed 3 seconds; the inherited delay field is not used here.
             yield return new WaitForSeconds(3);
+            startRotation = false;
 
             if (pAudioSource != null)
             {
@@ -133,9 +134,6 @@ public class DoorWahingMachine : DoorOpen
                 IsOpen = true;
                 animator.SetTrigger("Close");
                 pCollider.enabled = IsOpen;
-                // Rotation stops only when doorOpenAfterDelay is set; otherwise the object keeps
-                // spinning after the cycle.
-                startRotation = false;
             }
         }
         LockDoor = false;

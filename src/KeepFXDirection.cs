@@ -13,17 +13,17 @@ public class KeepFXDirection : MonoBehaviour
     {
         if(this.direction == "Up")
 		{
-			// This sets Euler angles of 1 degree on one axis, not a direction vector, and it is
-			// reapplied every frame to cancel parent rotation.
-			this.gameObject.transform.eulerAngles = Vector3.up;
+			// World angles that point the local z axis (along which particles emit) up; reapplied
+			// every frame to cancel parent rotation.
+			this.gameObject.transform.eulerAngles = new Vector3(-90, 0, 0);
 		}
 		else if(this.direction == "Down")
 		{
-			this.gameObject.transform.eulerAngles = Vector3.down;
+			this.gameObject.transform.eulerAngles = new Vector3(90, 0, 0);
 		}
 		else if(this.direction == "Forward")
 		{
-			this.gameObject.transform.eulerAngles = Vector3.forward;
+			this.gameObject.transform.eulerAngles = Vector3.zero;
 		}
     }
 }

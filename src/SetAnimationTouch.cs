@@ -53,7 +53,7 @@ public class SetAnimationTouch : Touchable
         }
     }
 
-    void Start()
+    void Awake()
     {
         if (animationTarget == null)
             animationTarget = this.gameObject;
@@ -63,8 +63,8 @@ public class SetAnimationTouch : Touchable
     void OnEnable()
     {
         base.OnEnable();
-        // Null before Start runs. Afterwards it reapplies the bool, because the Animator loses
-        // parameter state when disabled.
+        // Taken in Awake, so a touch from OuverturePorte's first OnEnable finds it. It reapplies the
+        // bool, because the Animator loses parameter state when disabled.
         if (pAnim != null)
         {
             if (!isTrigger)

@@ -286,19 +286,26 @@ public class HelperTests : GameTest
 	[Fact]
 	public void TurningHelpersTurnTheirObjects()
 	{
-		LookAtTarget2D arrow = null; KeepFXDirection flame = null; OrientObject flag = null;
+		LookAtTarget2D arrow = null; OrientObject flag = null;
+		Transform[] flames = new Transform[3];
 		Host.Scene(() =>
 		{
 			(arrow = Add<LookAtTarget2D>("Arrow")).target = Make("Goal");
 			arrow.target.transform.position = new Vector3(-2, 0, 0);
-			Set(flame = Add<KeepFXDirection>("Flame"), "direction", "Forward");
+			GameObject torch = Make("Torch");
+			torch.transform.eulerAngles = new Vector3(0, 0, 120);
+			string[] to = { "Up", "Down", "Forward" };
+			for (int i = 0; i < 3; i++) Set((flames[i] = Kid(torch, "Flame", typeof(KeepFXDirection)).transform).GetComponent<KeepFXDirection>(), "direction", to[i]);
 			(flag = Add<OrientObject>("Flag")).joint = Add<DistanceJoint2D>("Rope");
 			flag.joint.connectedBody = Add<Rigidbody2D>("Weight");
 		});
 		flag.joint.transform.localEulerAngles = new Vector3(0, 0, 30);
 		Host.Step();
 		Assert.Equal(90f, arrow.transform.eulerAngles.z, 3);
-		Near(new Vector3(0, 0, 1), flame.transform.eulerAngles);
+		// Each flame's local z axis, along which particles emit, points its way in the world; "Forward" is no turn at all.
+		Near(Vector3.up, flames[0].rotation * Vector3.forward);
+		Near(Vector3.down, flames[1].rotation * Vector3.forward);
+		Near(Vector3.zero, flames[2].eulerAngles);
 		Assert.Equal(30f, flag.transform.eulerAngles.z, 3);
 	}
 

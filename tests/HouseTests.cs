@@ -169,12 +169,11 @@ public class HouseTests : GameTest
 			MainCamera();
 			GameObject home = Make("House");
 			f = Add<EnableFront>("DoorFront", typeof(MeshRenderer));
-			d = Make("Door", Box, typeof(Animation), typeof(Animator), typeof(SetAnimationTouch));
+			d = Make("Door", Box, typeof(Animation), typeof(Animator), typeof(SetAnimationTouch), typeof(OuverturePorte));
 			f.transform.parent = d.transform.parent = home.transform;
 		});
+		Assert.True(C<SetAnimationTouch>(d).IsOpen && C<Animator>(d).triggers.Count == 1);
 		Host.Step();
-		// Added once SetAnimationTouch has started: an earlier OnEnable would touch it before it has its Animator.
-		d.AddComponent<OuverturePorte>();
 		Assert.False(f.gameObject.activeSelf);
 		d.SetActive(false);
 		d.animation.Play("Door_Closed");
@@ -188,6 +187,7 @@ public class HouseTests : GameTest
 		d.SetActive(true);
 		Assert.False(f.gameObject.activeSelf);
 		Assert.Equal(5, d.GetComponent<Animator>().triggers.Count);
+		Assert.True(C<SetAnimationTouch>(d).IsOpen);
 	}
 
 	GameObject oven, item, pool; Rangement shelf; AudioSource loop; Animator anim;
@@ -248,20 +248,21 @@ public class HouseTests : GameTest
 		Assert.True(oven.GetComponent<DoorOpen>().IsOpen);
 	}
 
-	[Fact]
-	public void AWashingMachineSpinsItsLaundryForThreeSecondsThenOpens()
+	[Theory, InlineData(true), InlineData(false)]
+	public void AWashingMachineSpinsItsLaundryForThreeSecondsThenOpensIfSetTo(bool open)
 	{
 		Kitchen(typeof(DoorWahingMachine), null);
+		oven.GetComponent<DoorWahingMachine>().doorOpenAfterDelay = open;
 		Store();
 		Host.Run(1f);
 		Assert.True(loop.isPlaying && !Near(item.transform.eulerAngles.z, 0));
 		Host.Run(2.1f);
 		Assert.Equal("end", loop.clip.name);
-		Assert.Contains("Close", anim.triggers);
+		Assert.Equal(open, anim.triggers.Contains("Close"));
 		Quaternion still = item.transform.rotation;
 		Host.Run(0.5f);
 		Assert.Equal(still, item.transform.rotation);
-		Assert.True(oven.GetComponent<DoorOpen>().IsOpen);
+		Assert.Equal(open, oven.GetComponent<DoorOpen>().IsOpen);
 	}
 
 	[Fact]

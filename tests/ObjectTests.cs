@@ -238,6 +238,11 @@ public class ObjectTests : GameTest
 		TouchHost.Release();
 		Vector2 v = ball.rigidbody2D.velocity;
 		Assert.True(v.x > 0 && Mathf.Abs(v.y - 2 * v.x) < 1e-3f, "velocity " + v);
+		// A hard flick left and down is capped at 10 too.
+		TouchHost.Press(ball.gameObject, Screen(ball.transform.position));
+		for (int i = 1; i <= 5; i++) { TouchHost.Move(Screen(new Vector3(-i, -i, 0))); Host.Step(); }
+		TouchHost.Release();
+		Assert.Equal(new Vector2(-10, -10), ball.rigidbody2D.velocity);
 		hoop.SendMessage("OnTriggerEnter2D", ball.collider2D);
 		Animator board = GameObject.Find("Board").GetComponent<Animator>();
 		Assert.Equal("Basket_Score_In", board.state);
