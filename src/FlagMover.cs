@@ -71,14 +71,14 @@ public class FlagMover : MonoBehaviour {
 			AdjustHeight(tmpRotate);
 			
 			//system for sound music
-			if ((!src.isPlaying || stuck)  && gameObject.transform.position.x != flagNewPos.x){
+			if ((!src.isPlaying || stuck)  && flagNewPos.x != posUp.position.x && flagNewPos.x != posDown.position.x){
 				stuck = false;
 				if (src.clip != movingSound){
 					src.clip = movingSound;
 				}
 				src.Play();
 				rotate.LockRotation(RotateHelm.e_move.NONE);
-			}else if ((!src.isPlaying || !stuck) && gameObject.transform.position.x == flagNewPos.x){
+			}else if ((!src.isPlaying || !stuck) && (flagNewPos.x == posUp.position.x || flagNewPos.x == posDown.position.x)){
 				if (tmpRotate < 0)
 					rotate.LockRotation(RotateHelm.e_move.LEFT);
 				else

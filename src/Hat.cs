@@ -5,5 +5,9 @@ using UnityEngine;
 /// </summary>
 public enum Hat
 {
-	None
+	None,
+	Crown,
+	Cap,
+	WitchHat,
+	Helmet
 }

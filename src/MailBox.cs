@@ -51,14 +51,12 @@ public class MailBox : Touchable
 	//update
 	void Update () 
 	{
-		// oneTime limits this to a single letter per ReceveLetter call. PopLetter clears
-		// friendLetter back to 0.
+		// Each letter sent pops once: PopLetter clears friendLetter back to 0.
 		if(friendLetter == 1 && !oneTime)
 		{
 			letterIn = true;
 			gameObject.GetComponent<Animator>().SetBool("LetterIn", letterIn);
 			PopLetter();
-			oneTime = true;
 	
 		}
 	}

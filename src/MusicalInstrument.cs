@@ -5,5 +5,9 @@ using UnityEngine;
 /// </summary>
 public enum MusicalInstrument
 {
-	None
+	None,
+	Guitar,
+	Drum,
+	Trumpet,
+	Flute
 }

@@ -33,9 +33,7 @@ public class ScreenCapButton : Touchable {
 	void Update () {
 		
 		if(isFlashOn){
-			// SmoothDamp called from 0 each frame keeps giving a small value and writes the speed
-			// back into fadeSpeed.
-			float transparency = Mathf.SmoothDamp(0f, 1f , ref fadeSpeed, fadeTime);
+			float transparency = Mathf.SmoothDamp(flash.color.a, 1f , ref fadeSpeed, fadeTime);
 			flash.color = new Color(1,1,1,transparency);
 			
 			if(flash.color.a ==1f)   {

@@ -5,5 +5,9 @@ using UnityEngine;
 /// </summary>
 public enum Tools
 {
-	None
+	None,
+	Rake,
+	Hammer,
+	Broom,
+	Shovel
 }

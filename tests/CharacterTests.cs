@@ -93,10 +93,12 @@ public class CharacterTests : GameTest
 		Host.Step();
 		Assert.True(food[0] == null);
 		Touch(lapin, hat);
+		Assert.Equal((int)Hat.Crown, an.GetInteger("CostumeID"));
 		Assert.Same(lapin.RefHat.transform, hat.transform.parent);
 		Assert.True(lapin.RefHat.GetComponent<SpriteRenderer>().enabled && hat.audio.isPlaying);
 		Touch(lapin, rake);
 		Assert.Equal("Tools Dispatcher", an.state);
+		Assert.Equal((int)Tools.Rake, an.GetInteger("ToolID"));
 		Assert.True(an.GetBool("HaveStuff"));
 		Touch(lapin, box);
 		Assert.Equal("Carry", an.state);
@@ -249,8 +251,7 @@ public class CharacterTests : GameTest
 			mgr.instrumentRef = shared = mgr.audio;
 			lapin = Character("Lapin");
 			pango = Character("Pango");
-			// The enum names no instrument yet: unlisted instruments all read as -1, which Pango can't play.
-			pango.GetComponent<CharacterPersonnality>().cantPlayedInstrument = (MusicalInstrument)(-1);
+			pango.GetComponent<CharacterPersonnality>().cantPlayedInstrument = MusicalInstrument.Drum;
 			guitar = Item("Guitar", "Instrument", typeof(InstrumentAttach), typeof(AudioSource), typeof(AudioBank), typeof(Animator));
 			drum = Item("Drum", "Instrument", typeof(InstrumentAttach), typeof(AudioSource), typeof(AudioBank));
 			foreach (GameObject g in new[] { guitar, drum }) { InstrumentAttach ia = g.GetComponent<InstrumentAttach>(); ia.soundGood = good; ia.soundBad = bad; ia.playUseOnPlayer = true; }
@@ -265,6 +266,10 @@ public class CharacterTests : GameTest
 		Touch(lapin, guitar);
 		Touch(pango, drum);
 		Assert.Same(bad, drum.audio.clip);
+		TouchHost.Press(pango.gameObject, Screen(pango.transform.position));
+		Assert.True(drum.audio.mute);
+		TouchHost.Release();
+		Assert.False(drum.audio.mute);
 		Assert.True(guitar.audio.isPlaying && guitar.audio.loop && guitar.audio.clip == good);
 		Assert.Equal(shared.time, guitar.audio.time, 3);
 		Assert.Equal("Using", guitar.GetComponent<Animator>().state);

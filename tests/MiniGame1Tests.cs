@@ -147,6 +147,7 @@ public class MiniGame1Tests : GameTest
 		Texture2D.ScreenPixel = (x, y) => x < 3 ? Color.white : new Color(0.4f, 0.7f, 1f);
 		CloudsMiniGameLauncher launcher = null;
 		GameObject draw = null, cursor = null, reinit = null, shutter = null;
+		SpriteRenderer flash = null;
 		World(() => launcher = CloudLauncher());
 		Level("Clouds", typeof(AtelierCloudsEnter), root =>
 		{
@@ -156,7 +157,7 @@ public class MiniGame1Tests : GameTest
 			cursor = Kid(root, "Cursor", typeof(CircleCollider2D));
 			C<ReinitCloud>(reinit = Kid(root, "Reinit", typeof(AudioSource), typeof(ReinitCloud))).cloud = C<drawCloud>(draw).cloud;
 			shutter = Kid(root, "Shutter", typeof(AudioSource), typeof(ScreenCapButton));
-			Set(C<ScreenCapButton>(shutter), "cam", C<Camera>(Kid(root, "CapCam", typeof(Camera))), "flash", C<SpriteRenderer>(Kid(root, "Flash", typeof(SpriteRenderer))));
+			Set(C<ScreenCapButton>(shutter), "cam", C<Camera>(Kid(root, "CapCam", typeof(Camera))), "flash", flash = C<SpriteRenderer>(Kid(root, "Flash", typeof(SpriteRenderer))));
 			Set(C<ScreenCapture>(Kid(root, "Capture", typeof(ScreenCapture))), "clouds", draw, "capButton", shutter, "cap", Kid(root, "Cap", typeof(SpriteRenderer)));
 		});
 		Launch(launcher.gameObject);
@@ -175,7 +176,9 @@ public class MiniGame1Tests : GameTest
 		Assert.Equal(Color.white, spr.texture.GetPixel(1, 1));
 		Assert.Equal(0f, spr.texture.GetPixel(5, 1).a);
 		Assert.Equal(2, spr.texture.appliedCount);
-		Host.Run(4f);
+		Host.Run(1f);
+		Assert.True(flash.color.a > 0.7f);
+		Host.Run(3f);
 		Assert.Same(spr, GameObject.Find("Cloud(Clone)").GetComponentInChildren<SpriteRenderer>().sprite);
 		Assert.Empty(MiniGameData.Instance.pDatas);
 	}

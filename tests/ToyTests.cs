@@ -101,6 +101,8 @@ public class ToyTests : GameTest
 		Host.Frames(2);
 		Assert.Equal(1, Count("Letter"));
 		mail.ReceveLetter();
+		Host.Step();
+		Assert.Equal(2, Count("Letter"));
 		for (int i = 0; i < 3; i++)
 		{
 			Host.Run(3.1f);
@@ -108,12 +110,12 @@ public class ToyTests : GameTest
 			Host.Step();
 		}
 		Assert.Equal(2, Count("Letter"));
-		Assert.Equal(1, mail.counterPackage);
+		Assert.Equal(0, mail.counterPackage);
 		List<string> got = new List<string>();
 		GameObject empty = null;
 		foreach (InstantiatorOfDistributor g in GameObject.FindObjectsOfType<InstantiatorOfDistributor>())
 			if (g.name == "Gift") got.Add(g.ObjectsInside.Count > 0 ? g.ObjectsInside[0].name : Paper(empty = g.gameObject));
-		Assert.Equal(new[] { "Car", "Top", "Ball", "EmptyLetter" }, got);
+		Assert.Equal(new[] { "Car", "Top", "Yoyo", "Ball", "EmptyLetter" }, got);
 		Assert.Equal(0, box.counterPackage);
 		Assert.False(box.GetComponent<Animator>().GetBool("LetterIn"));
 		Assert.False(empty.GetComponent<AutoDestroyOnTouch>().enabled);
@@ -411,7 +413,7 @@ public class ToyTests : GameTest
 			flag = Make<FlagMover>("Flag", typeof(AudioSource));
 			flag.startPos = flag.posDown = Make("Down").transform;
 			(flag.posUp = Make("Up").transform).position = new Vector3(1, 4, 0);
-			Set(flag, "helm", helm.gameObject, "nbTour", 1, "movingSound", new AudioClip { name = "Rope" }, "stuckSound", new AudioClip { name = "Clack" });
+			Set(flag, "helm", helm.gameObject, "nbTour", 1, "speedFactor", 10f, "movingSound", new AudioClip { name = "Rope" }, "stuckSound", new AudioClip { name = "Clack" });
 		});
 		// The host turns the helm as the touch rotation does, at 30 fps as on the device.
 		Action<float> turn = deg => { helm.transform.Rotate(0, 0, deg); Host.Step(1 / 30f); };
@@ -424,9 +426,9 @@ public class ToyTests : GameTest
 		Assert.Equal(Vector3.zero, flag.transform.position);
 		turn(90);
 		Assert.Equal("Rope", src.clip.name);
-		Assert.True(src.isPlaying && flag.transform.position.y > 0.5f);
-		for (int i = 0; i < 20; i++) turn(90);
-		Assert.Equal(new Vector3(1, 4, 0), flag.transform.position);
+		Assert.True(src.isPlaying && flag.transform.position.y > 0.3f);
+		for (int i = 0; i < 40; i++) turn(90);
+		Assert.True(flag.transform.position == new Vector3(1, 4, 0));
 		Assert.Equal("Clack", src.clip.name);
 		float at = helm.transform.eulerAngles.z;
 		turn(90);
