@@ -36,8 +36,9 @@ public class ScreenCapButton : Touchable {
 			float transparency = Mathf.SmoothDamp(flash.color.a, 1f , ref fadeSpeed, fadeTime);
 			flash.color = new Color(1,1,1,transparency);
 			
-			if(flash.color.a ==1f)   {
-				
+			// SmoothDamp only nears 1, so the flash is set full once it is within a thousandth.
+			if(flash.color.a > 0.999f)   {
+				flash.color = Color.white;
 				isFlashOn = false;
 				
 			}

@@ -184,6 +184,17 @@ public class MiniGame1Tests : GameTest
 	}
 
 	[Fact]
+	public void TheShutterFlashFadesUpToFull()
+	{
+		ScreenCapButton shutter = null;
+		Host.Scene(() => Set(shutter = C<ScreenCapButton>(Make("Shutter", typeof(AudioSource), typeof(ScreenCapButton))), "cam", C<Camera>(Make("CapCam", typeof(Camera))), "flash", C<SpriteRenderer>(Make("Flash", typeof(SpriteRenderer)))));
+		Host.Step();
+		Tap(shutter.gameObject);
+		Host.Run(6f);
+		Assert.Equal(Color.white, GameObject.Find("Flash").GetComponent<SpriteRenderer>().color);
+	}
+
+	[Fact]
 	public void AtMostFiveReturnedCloudsStayAndOnlyOneComesPerReturn()
 	{
 		CloudsMiniGameLauncher launcher = null;
