@@ -10,7 +10,7 @@ public class DestroyXml : MonoBehaviour {
 	private void OnApplicationQuit(){
 
 		
-        DirectoryInfo info = new DirectoryInfo(Application.dataPath + "/Saves/");
+        DirectoryInfo info = Directory.CreateDirectory(Application.dataPath + "/Saves/");
         FileInfo[] fileInfo = info.GetFiles("*", SearchOption.AllDirectories);
 
         foreach (FileInfo file in fileInfo)

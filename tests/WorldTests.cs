@@ -310,6 +310,20 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
+	public void QuittingBeforeAnyBlockHasSavedDeletesNothingAndDoesNotThrow()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid()), was = Application.dataPath;
+		Directory.CreateDirectory(Application.dataPath = dir);
+		try
+		{
+			Make("Saves", typeof(DestroyXml));
+			Application.Quit();
+			Assert.True(Application.quitCalled);
+		}
+		finally { Application.dataPath = was; Directory.Delete(dir, true); }
+	}
+
+	[Fact]
 	public void ADecorMarkedWithBlockTestJoinsItsBlockAndTakesItsNightTint()
 	{
 		GameObject fence = null;
