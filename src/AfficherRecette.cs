@@ -52,6 +52,7 @@ public class AfficherRecette : MonoBehaviour {
 		ingPlaces =	GameObject.FindGameObjectsWithTag("IngPlaces");
 		
 		
+		ingPlaces[Array.IndexOf(ingPlaces, currentIng)] = ingPlaces[numb];
 		ingPlaces[numb] = currentIng;
 		
 		
@@ -98,8 +99,8 @@ public class AfficherRecette : MonoBehaviour {
 		cauldronIngs =	GameObject.FindGameObjectsWithTag("CauldronIng");
 		
 		//Comparer les noms des Ingrédients.
-		
-		for( int a = 0; a < 4; a++)
+		counter = 0;
+		for( int a = 0; a < cauldronIngs.Length; a++)
 		{
 			if(cauldronIngs[a].name == listeIngARetourner[0].name)
 			{
@@ -127,7 +128,6 @@ public class AfficherRecette : MonoBehaviour {
 			}
 		}
 		
-		// counter is never reset, so this result holds only for the first check.
 		if (counter == 4){
 			Debug.Log ("Mission réussie !!"); 
 			

@@ -15,6 +15,7 @@ public class ApplyVelocityOnDrag : ExtendedTouchable {
 	
 	public override void OnTouch() {
 		isWaitingEvent = true;
+		savedPosition.Clear();
 	}
 	
 	public override void OnRelease() {
@@ -25,11 +26,12 @@ public class ApplyVelocityOnDrag : ExtendedTouchable {
 		
 		Vector2 velocity = Vector2.zero;
 		
-		// Walks the recorded samples oldest first, summing position change over time.
-		for(int i = 0; i < 6 && i < savedPosition.Count; i += 2)
+		// Walks up to three recorded samples oldest first, each taken off the front, summing
+		// position change over time.
+		for(int i = 0; i < 6 && 0 < savedPosition.Count; i += 2)
 		{
-			float currentTime = (float)savedPosition[i];
-			Vector2 currentPos = (Vector2)savedPosition[i+1];
+			float currentTime = (float)savedPosition[0];
+			Vector2 currentPos = (Vector2)savedPosition[1];
 			
 			savedPosition.RemoveRange(0, 2);
 			

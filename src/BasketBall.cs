@@ -84,9 +84,9 @@ public class BasketBall : MonoBehaviour
 	IEnumerator GoUp()
 	{
 		// Lowers the board only if no new point arrived during the wait.
-		int pScore = score;
+		float pTimer = TimerLast;
 		yield return new WaitForSeconds(delay_GoUp);
-		if (pScore == score)
+		if (pTimer == TimerLast)
 		{
 			pTarget.GetComponent<Animator>().Play("Basket_Score_Out");
 			isUp = true;

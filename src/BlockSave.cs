@@ -15,10 +15,11 @@ public class BlockSave : MonoBehaviour {
 
 	void OnEnable()
 	{
+	    XmlReader xr = null;
 	    try
 	    {
 	        // A missing file throws and is logged below.
-	        XmlReader xr = XmlReader.Create(Application.dataPath + "/Saves/Blocks/" + gameObject.name + ".xml");
+	        xr = XmlReader.Create(Application.dataPath + "/Saves/Blocks/" + gameObject.name + ".xml");
 	        // The two bare Read calls skip the document root and its first child blind, so the
 	        // file layout must match what OnDestroy writes.
 	        xr.Read();//Go to SaveBlock
@@ -51,6 +52,11 @@ public class BlockSave : MonoBehaviour {
 	    catch (Exception e)
 	    {
 	       Debug.Log("Exception (" + gameObject.name + ")" + e.ToString());
+	    }
+	    finally
+	    {
+	        // A file that fails to read is closed too.
+	        if (xr != null) xr.Close();
 	    }
 	}
 	

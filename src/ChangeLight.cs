@@ -35,10 +35,10 @@ public class ChangeLight : Touchable
 	private LightDetector pComp;
 
 	/// <summary>
-	/// Shared by every ChangeLight so objects given the same colour reuse one material instead of
-	/// each getting its own copy.
+	/// Shared by every ChangeLight so objects with the same material given the same colour reuse one
+	/// copy instead of each getting its own.
 	/// </summary>
-	private static Dictionary<float, Material> colorData= null;
+	private static Dictionary<string, Material> colorData= null;
 	private void ChangeGameObjectColor ( List<GameObject> pList, Color pColorTarget )
 	{
 		foreach ( GameObject go in pList )
@@ -64,24 +64,24 @@ public class ChangeLight : Touchable
 		}
 
 		if ( colorData == null )
-			colorData = new Dictionary<float, Material>();
+			colorData = new Dictionary<string, Material>();
 
 		if ( pGo != null && pGo.renderer != null )
 		{
 			if ( !pGo.name.Contains("Floor") && !pGo.name.Contains("FX") )
 			{
-				// Colour is packed as r + g*100 + b*10000 in hundredths, e.g. (0.5, 0.2, 0.1)
-				// gives 50 + 2000 + 10000 = 12050, so tints that differ by less than 0.01 share a
-				// material.
-				int key = (int)(pColorTarget.r*100) + (int)(pColorTarget.g*100)*100 + (int)(pColorTarget.b*100)*10000;
+				// Colour is packed as r + g*101 + b*10201 in hundredths (0 to 100 each), e.g.
+				// (0.5, 0.2, 0.1) gives 50 + 2020 + 102010 = 104080, so tints that differ by less than
+				// 0.01 share a material. The material's name comes first, so each material keeps its
+				// own texture and shader.
+				string key = pGo.renderer.sharedMaterial.name + "/" + ((int)(pColorTarget.r*100) + (int)(pColorTarget.g*100)*101 + (int)(pColorTarget.b*100)*10201);
 				if ( colorData == null )
-					colorData = new Dictionary<float, Material>();
+					colorData = new Dictionary<string, Material>();
 
 				if ( !colorData.ContainsKey(key) )
 				{
-					// The cached material is a copy of the first object's shared material for that
-					// colour, so later objects with the same tint take on that object's texture
-					// and shader too.
+					// The cached material is a copy of the shared material of the first object with
+					// that material and colour; the copy keeps the material's name.
 					Material mat = new Material(pGo.renderer.sharedMaterial);
 					mat.color = pColorTarget;
 					colorData.Add(key, mat);

@@ -230,10 +230,11 @@ public class CharacterAnimationManager : MonoBehaviour
 		if (hit.collider)
 		{
 			// A solid non-water hit means no special floor; only triggers or water count as floor
-			// types.
+			// types. It is forgotten as last floor, so coming back onto the same floor sets it again.
 			if( hit.collider.isTrigger == false && hit.collider.tag != "Water" )
 			{
 				animator.SetInteger("FloorType", -1 );
+				lastFloor = null;
 			}
 			else
 			{
@@ -490,6 +491,8 @@ public class CharacterAnimationManager : MonoBehaviour
 	private void EnterCostume(GameObject pGO)
 	{
 		EquipHat(pGO);
+		if ( currentHat != pGO )
+			return;
 
 		CharacterCostumeID = FindValue<Hat>(pGO.name);
 		animator.SetInteger("CostumeID", CharacterCostumeID);
@@ -498,6 +501,8 @@ public class CharacterAnimationManager : MonoBehaviour
 	private void EnterMusique(GameObject pGO)
 	{
 		EquipStuff(pGO);
+		if ( Equipement != pGO )
+			return;
 
 		CharacterInstrumentID = FindValue<MusicalInstrument>(pGO.name);
 
@@ -508,6 +513,8 @@ public class CharacterAnimationManager : MonoBehaviour
 	private void EnterTool(GameObject pGO)
 	{
 		EquipStuff(pGO);
+		if ( Equipement != pGO )
+			return;
 		
 		CharacterToolID = FindValue<Tools>(pGO.name);
 		

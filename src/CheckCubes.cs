@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Pops a gift once, on the first Update, if counter then equals nbOfCubes minus one.
+/// Pops a gift once, on the first Update where counter equals nbOfCubes minus one.
 /// </summary>
 public class CheckCubes : MonoBehaviour
 {
@@ -36,9 +36,8 @@ public class CheckCubes : MonoBehaviour
 			if(counter==nbOfCubes-1)
 			{
 				PopGift();
+				oneTime = true;
 			}
-			// Set even when no gift popped, so the check is never repeated after the first frame.
-			oneTime = true;
 
 		}	
 	}

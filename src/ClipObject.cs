@@ -17,7 +17,9 @@ public class ClipObject : MonoBehaviour
 	{
 		isOnTheLine = false;
 
-		other.gameObject.GetComponent<Rigidbody2D>().isKinematic=false;
+		// Only what ComputePosition may have clipped is let go.
+		if(other.transform.tag.Contains("Rangeable"))
+			other.gameObject.GetComponent<Rigidbody2D>().isKinematic=false;
 	}
 
 	

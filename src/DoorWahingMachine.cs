@@ -56,9 +56,12 @@ public class DoorWahingMachine : DoorOpen
     protected override void OnEnable()
     {
         base.OnEnable();
-        // A re-enabled machine always starts closed with its collider off.
+        // A re-enabled machine always starts closed with its collider off, and a cycle cut short
+        // by the disable no longer spins or locks it.
         IsOpen = false;
         pCollider.enabled = IsOpen;
+        LockDoor = startRotation = false;
+        if (pGesture != null) pGesture.enabled = true;
     }
 
     protected override IEnumerator Open()
@@ -143,7 +146,7 @@ public class DoorWahingMachine : DoorOpen
     void Update()
     {
         //Rotation de la machine à laver
-        if (startRotation)
+        if (startRotation && pObj != null)
         {
             // Scaled by deltaTime so the spin speed does not depend on frame rate.
             pObj.transform.Rotate(0, 0, rotSpeed * Time.deltaTime, Space.Self);

@@ -71,7 +71,12 @@ public class FX_Shake : MonoBehaviour {
 	}
 	public void CameraEpaule(){
 		restartable=true;
-		// Clearing shaking makes Shake capture the camera's current pose as the new origin.
+		// A running shake puts the camera back first; clearing shaking then makes Shake capture
+		// the camera's pose as the new origin.
+		if (shaking) {
+			Camera.main.transform.position = originPosition;
+			Camera.main.transform.rotation = originRotation;
+		}
 		shaking = false;
 		shake_intensity = 0.3f;
 		shake_decay= 0.002f;

@@ -95,6 +95,6 @@ public class FlagMover : MonoBehaviour {
 			}
 		}
 		//smooth transition
-		gameObject.transform.position = Vector3.Lerp(gameObject.transform.position,flagNewPos,Time.deltaTime*speedFactor);
+		gameObject.transform.position = Vector3.Lerp(gameObject.transform.position,new Vector3(flagNewPos.x,flagNewPos.y,gameObject.transform.position.z),Time.deltaTime*speedFactor);
 	}
 }

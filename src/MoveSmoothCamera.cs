@@ -27,13 +27,12 @@ public class MoveSmoothCamera : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Assumes every collider that stays in the trigger has a SimplePanGesture; one without it
-    /// throws here.
+    /// Only a collider with a SimplePanGesture being dragged scrolls the camera.
     /// </summary>
     void OnTriggerStay2D(Collider2D other)
     {
         SimplePanGesture temp = other.gameObject.GetComponent<SimplePanGesture>();
-        if (temp.State == Gesture.GestureState.Changed)
+        if (temp != null && temp.State == Gesture.GestureState.Changed)
         {
             // Pushes the camera and moves the dragged object under the finger so it does not slide
             // off screen.

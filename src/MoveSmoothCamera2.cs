@@ -68,6 +68,7 @@ public class MoveSmoothCamera2 : MonoBehaviour {
         {
             v = speed * Time.deltaTime * (sensIsRight ? 1 : -1);
             Camera.main.transform.position = new Vector3(Camera.main.transform.position.x + v, Camera.main.transform.position.y, Camera.main.transform.position.z);
+            bgMove.ChangePosX(-v);
             Vector3 pStartWorldPos = Camera.main.ScreenToWorldPoint(compo.ScreenPosition);
             pStartWorldPos.z = other.gameObject.transform.position.z;
             other.gameObject.transform.position = pStartWorldPos;

@@ -15,10 +15,10 @@ public class NightByBlocks : MonoBehaviour
     }
 
     /// <summary>
-    /// Static, so the tinted materials are shared by every block. Objects that end up with the same
-    /// tint share one material instance.
+    /// Static, so the tinted materials are shared by every block. Objects with the same material
+    /// that end up with the same tint share one material instance.
     /// </summary>
-    private static Dictionary<float, Material> colorData;
+    private static Dictionary<string, Material> colorData;
     /// <summary>
     /// Stays -1 until Start, so before that no object matches the character-outside layer.
     /// </summary>
@@ -49,7 +49,7 @@ public class NightByBlocks : MonoBehaviour
         // this point.
         if (colorData == null)
         {
-            colorData = new Dictionary<float, Material>();
+            colorData = new Dictionary<string, Material>();
         }
     }
 
@@ -121,17 +121,17 @@ public class NightByBlocks : MonoBehaviour
             }
             else
             {
-                // Colour key with two decimal digits per channel, for example r=0.5, g=0.25, b=1
-                // gives 50 + 2500 + 1000000 = 1002550.
-                int color = (int)(pColorTarget.r * 100) + ((int)(pColorTarget.g * 100)) * 100 + ((int)(pColorTarget.b * 100)) * 10000;
+                // Colour key with 0 to 100 per channel after the material's name, for example r=0.5,
+                // g=0.25, b=1 gives 50 + 2525 + 1020100 = 1022675.
+                string color = pRoot.renderer.sharedMaterial.name + "/" + ((int)(pColorTarget.r * 100) + ((int)(pColorTarget.g * 100)) * 101 + ((int)(pColorTarget.b * 100)) * 10201);
                 if (colorData == null)
                 {
-                    colorData = new Dictionary<float, Material>();
+                    colorData = new Dictionary<string, Material>();
                 }
                 if (!colorData.ContainsKey(color))
                 {
-                    // The cached material copies whichever renderer first asked for that colour,
-                    // so later objects with the same tint take on its texture and shader.
+                    // The cached material copies the first renderer with that material asking for
+                    // that colour; the copy keeps the material's name.
                     Material mat = new Material(pRoot.renderer.sharedMaterial);
                     mat.color = pColorTarget;
                     colorData.Add(color, mat);

@@ -90,7 +90,7 @@ public class OpenHouse : Touchable
             colorValue = 1;
             ColorTransitionInChilds(front.transform);
             collider2D.enabled = true;
-            front.SetActive(false);
+            front.SetActive(true);
         }
     }
 

@@ -54,6 +54,8 @@ public class OrderMe : MonoBehaviour
         myHeart = transform.FindChild("Heart");
         if (GetComponent<PanGesture>() != null)
         {
+            // Taken off first, so a handler OnEnable already hooked is not hooked twice.
+            ((SimplePanGesture)GetComponent<PanGesture>()).PanStarted -= tappedHandler;
             ((SimplePanGesture)GetComponent<PanGesture>()).PanStarted += tappedHandler;
         }
 

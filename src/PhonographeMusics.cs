@@ -24,6 +24,8 @@ public class PhonographeMusics : Touchable
     {
         if (!isPlayingMusic)
         {
+            // A pending switch-off from the last stop must not hide the area of this song.
+            StopAllCoroutines();
             if (audio == null)
             {
                 audio = this.GetComponent<AudioSource>();

@@ -13,6 +13,7 @@ public class PlaceCable : MonoBehaviour
     
        private bool done = false;
        private bool inColl = false;
+       private bool replacing = false;
     
     	private IsDragDrop drag;
     	private Collider2D coll;
@@ -31,9 +32,10 @@ public class PlaceCable : MonoBehaviour
     	void Update ()
     	    {
     	    // Returns the part if released away from start while not yet placed or not overlapping
-    	    // anything.
-    	    if(gameObject.transform.position != startPos && !drag.draging && (!done || !inColl))
+    	    // anything, once per release.
+    	    if(gameObject.transform.position != startPos && !drag.draging && (!done || !inColl) && !replacing)
     	        	{
+    	        	replacing = true;
     	        	StartCoroutine(ReplacePoint(delay));
     	        	}
     	        	else
@@ -55,6 +57,7 @@ public class PlaceCable : MonoBehaviour
     			{
     		    gameObject.transform.position = startPos;
 				soundEchec.audio.Play();}
+    		replacing = false;
     	}
     
     	public void OnTriggerEnter2D(Collider2D other)

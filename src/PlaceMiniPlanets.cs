@@ -71,7 +71,8 @@ public class PlaceMiniPlanets : Touchable {
             }
            
         }
-        // fauxtrans sends a wrong pick back toward its own spot, and orbiting starts again.
+        // fauxtrans sends a wrong pick back toward its own spot for one frame, and orbiting starts
+        // again at its own distance.
         if(fauxtrans)
         {
             this.gameObject.renderer.sortingOrder++;
@@ -79,6 +80,7 @@ public class PlaceMiniPlanets : Touchable {
             direction = dest - this.gameObject.transform.position;
             this.gameObject.transform.Translate(direction * Time.deltaTime * 2);
             this.gameObject.renderer.sortingOrder -= 1;
+            this.fauxtrans = false;
         }
         
     }

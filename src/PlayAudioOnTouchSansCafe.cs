@@ -9,7 +9,8 @@ public class PlayAudioOnTouchSansCafe : Touchable
     protected void OnEnable()
     {
         base.OnEnable();
-        audioSource = this.gameObject.AddComponent<AudioSource>(); 
+        if (audioSource == null)
+            audioSource = this.gameObject.AddComponent<AudioSource>(); 
         audioSource.playOnAwake = false;
     }
 

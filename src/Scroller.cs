@@ -25,6 +25,7 @@ public class Scroller : MonoBehaviour
     public float MinX = -35.4f;
     public float BlocSize = 50;
     public float coef = 500f;
+    private float coefStart;
     public int NbBlocs = 3;
 
     public float ScaleZ = 1.1f;
@@ -62,23 +63,22 @@ public class Scroller : MonoBehaviour
     {
         if (Blocs != null && Blocs.Length > 0)
         {
-            // First block starts at x = -17.7. Each further one is placed one block width (its
-            // localScale.x) to the right.
+            // First block starts at x = -17.7. Each further one is placed BlocSize to the right.
             Vector3 newBlocPos = new Vector3(-17.7f, 0, 0);
 
             while(mInstances.Count < NbBlocs)
             {
-                // Cycles modulo 3 whatever NbBlocs is, so Blocs needs at least three entries, or
-                // an index out of range is thrown.
-                index = (index+1) % 3;
+                // Cycles through the entries of Blocs whatever NbBlocs is.
+                index = (index+1) % Blocs.Length;
                 GameObject go = CreateNewBlocInstance(index, newBlocPos);
                 mInstances.Add(go);
-                newBlocPos.x += go.transform.localScale.x;
+                newBlocPos.x += BlocSize;
             }
         }
 
         // Reset after layout so swipes start from the middle block.
         index = 1;
+        coefStart = coef;
         previousNext = new Vector3(0, 0, 0);
         end = Camera.main.transform.position;
 
@@ -113,8 +113,8 @@ public class Scroller : MonoBehaviour
             if (pan.State == TouchScript.Gestures.Gesture.GestureState.Idle)
             {
                 // While the finger is up, the camera is pushed toward the sign of end.x and coef
-                // halves each frame (500, 250, 125...), so the coast dies away. coef is never
-                // restored, so inertia fades for good.
+                // halves each frame (500, 250, 125...), so the coast dies away. The next swipe
+                // restores coef.
                 if (goVitesse == true && coef > 0)
                 {
                     Vector2 vInertie = new Vector2(end.x, 0);
@@ -156,6 +156,7 @@ public class Scroller : MonoBehaviour
         if (f.State == TouchScript.Gestures.Gesture.GestureState.Began)
         {
             posCameraInitiale = Camera.main.transform.position;
+            coef = coefStart;
         }
 
         if (end != Camera.main.transform.position)
@@ -189,6 +190,7 @@ public class Scroller : MonoBehaviour
             }
         }
         transition = true;
+        goVitesse = true;
         previousNext = f.WorldDeltaPosition;
     }
 

@@ -117,8 +117,8 @@ public class Scroller2 : MonoBehaviour
         }
 
         // A small opposite swipe reverses the motion at one tenth of its strength. Otherwise
-        // motion only builds while the backlog is under 5.
-        if (Mathf.Abs(diff) < 2 && Mathf.Sign(diff) != Mathf.Sign(my_t))
+        // (at rest too) motion only builds while the backlog is under 5.
+        if (Mathf.Abs(diff) < 2 && my_t != 0 && Mathf.Sign(diff) != Mathf.Sign(my_t))
         {
             my_t = (diff/10);
         }

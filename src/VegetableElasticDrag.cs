@@ -93,6 +93,12 @@ public class VegetableElasticDrag : ExtendedTouchable
 			{
 				transform.localScale = Vector3.one;
 				GetComponent<TouchScript.Behaviors.Transformer2D> ().enabled = true;
+				// The steps cut short by this release would have turned these on.
+				if(pDrag)
+					pDrag.enabled = true;
+				Transform pFollow = transform.FindChild("Follow");
+				if(pFollow != null)
+					pFollow.gameObject.SetActive(true);
 			}
 
 			collider2D.isTrigger = false;

@@ -145,7 +145,11 @@ public class VegetablePoper : Rangement
 			InstatiateVegetable();
 		}
 		else
+		{
+			// The watering stopped the slow growth, so it starts again.
 			isGrowing = true;
+			StartCoroutine(WaitForGrowing());
+		}
 	}
 
 	void InstatiateVegetable (bool preventSound = false)
@@ -182,7 +186,8 @@ public class VegetablePoper : Rangement
 		ppDrag.VegetablePop = VegetableRemove;
 
 		//add it after resizing to the block
-		currentBlock.AddObject(ppPop);
+		if(currentBlock != null)
+			currentBlock.AddObject(ppPop);
 		
 		ppPop.rigidbody2D.isKinematic = true;
 

@@ -42,7 +42,10 @@ public class placePlanet : MonoBehaviour
             for(int i = 0; i < 4 ;i++)
             {
                 // Spins about a point given by localPosition, used as if it were a world position.
-                // Destroy is requested every frame and removes the picked planets after 6 s.
+                // Destroy is requested every frame and removes the picked planets after 6 s; the
+                // removed ones are skipped.
+                if (planetClicked[i] == null)
+                    continue;
                 planetClicked[i].transform.RotateAround(planetClicked[i].transform.localPosition, zed, OrbitSpeed * Time.deltaTime);
                 planetClicked[i].renderer.sortingLayerName = "FirstPlan";
                 planetClicked[i].renderer.sortingOrder = 50;
@@ -69,8 +72,9 @@ public class placePlanet : MonoBehaviour
         Debug.Log(currentPlanet.tag);
         this.planetPlaced = GameObject.FindGameObjectsWithTag("CouvertATable");
 
-        // numb follows the number of targets found, so this slot already holds currentPlanet or
-        // another target.
+        // numb follows the number of targets found; the target in slot numb trades places with
+        // currentPlanet, so every target stays in the array.
+        this.planetPlaced[System.Array.IndexOf(this.planetPlaced, this.currentPlanet)] = this.planetPlaced[numb];
         this.planetPlaced[numb] = this.currentPlanet;
         this.planetPlaced[numb].name = this.currentPlanet.name;
         numb++;
@@ -104,12 +108,11 @@ public class placePlanet : MonoBehaviour
         planetClicked = GameObject.FindGameObjectsWithTag("Spoon");
 
         
-
+        counter = 0;
         for (int i = 0; i < 4 ;i++)
         {
             if(planetClicked[i].name == planetPlaced[0].name)
             {
-               // counter is never reset, so a failed check still counts toward the next one.
                counter++;
             }
             else if (planetClicked[i].name == planetPlaced[1].name)

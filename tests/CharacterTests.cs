@@ -152,6 +152,27 @@ public class CharacterTests : GameTest
 		Assert.Equal(1f, pango.rigidbody2D.gravityScale, 4);
 	}
 
+	[Fact]
+	public void FloorTypeIsSetAgainWhenTheCharacterComesBackOntoTheSameFloor()
+	{
+		CharacterAnimationManager pango = null;
+		World(() =>
+		{
+			pango = Character("Pango");
+			GameObject mud = Make("Mud", typeof(BoxCollider2D)), rock = Make("Rock", typeof(BoxCollider2D));
+			mud.collider2D.isTrigger = true;
+			mud.layer = rock.layer = LayerMask.NameToLayer("Grass");
+			mud.transform.position = new Vector3(0, -2, 0);
+			rock.transform.position = new Vector3(5, -2, 0);
+		});
+		foreach (float x in new[] { 0f, 5f, 0f })
+		{
+			pango.transform.position = new Vector3(x, 0, 0);
+			Host.Step();
+			Assert.Equal(x == 0 ? (int)Floor.Mud : -1, pango.animator.GetInteger("FloorType"));
+		}
+	}
+
 	CharacterInteraction Furniture(string name, string stuff)
 	{
 		GameObject f = Child(name, block.gameObject, typeof(BoxCollider2D), typeof(Animator), typeof(CharacterInteraction));

@@ -81,7 +81,7 @@ public class DayNightTests : GameTest
 	[Fact]
 	public void NightTintSkipsLighterObjectsAndShowsNightOnlyOnes()
 	{
-		GameObject sign = null, signText = null, moon = null, floor = null, kid = null, ball = null;
+		GameObject sign = null, signText = null, moon = null, floor = null, kid = null, ball = null, roof = null;
 		World();
 		Host.Scene(() =>
 		{
@@ -89,6 +89,7 @@ public class DayNightTests : GameTest
 			signText = Sprite("Text", sign.transform);
 			moon = Sprite("Moonlight", block.transform, "DiplayDuringNight");
 			floor = Sprite("Floor", house.transform);
+			(roof = Sprite("Roof", house.transform)).renderer.sharedMaterial = new Material(Shader.Find("Tiles"));
 			// The level gave the kid no material (so the default sprite one), and a tint that no other test caches in the blocks' static materials.
 			kid = Make("Kid", typeof(SpriteRenderer));
 			S.characterWithoutLight = new Color(0.61f, 0.62f, 0.83f);
@@ -103,6 +104,8 @@ public class DayNightTests : GameTest
 		Assert.True(moon.activeSelf);
 		Same(S.LightOutsideByNight, floor.renderer.material.color);
 		Assert.NotSame(house.renderer.sharedMaterial, floor.renderer.sharedMaterial);
+		Same(S.LightOutsideByNight, Tint(roof));
+		Assert.Equal("Tiles", roof.renderer.sharedMaterial.name);
 		Same(S.characterWithoutLight, Tint(kid));
 		Same(S.objectWithoutLight, Tint(ball));
 		S.IsNight = false;
@@ -291,8 +294,10 @@ public class DayNightTests : GameTest
 	public void TappingTheRoomSwitchAtNightDimsTheRoomAndItsObjects()
 	{
 		World();
-		GameObject ball = null, shelf = null;
-		Host.Scene(() => { ball = Loose("Ball"); shelf = Sprite("Shelf", null); });
+		GameObject ball = null, shelf = null, brick = null;
+		Host.Scene(() => { ball = Loose("Ball"); shelf = Sprite("Shelf", null); brick = Sprite("Bricks", null); });
+		brick.renderer.sharedMaterial = new Material(Shader.Find("Brick"));
+		light.roomsObjects.Add(brick);
 		light.rangementAlwaysWithLight = new List<GameObject> { shelf };
 		light.smoothTime = 0.2f;
 		Tap(sun.gameObject);
@@ -305,6 +310,8 @@ public class DayNightTests : GameTest
 		Assert.True(Tint(wall) != S.LightByDay && Tint(wall) != S.HouseWithoutLight);
 		Host.Run(0.12f);
 		Same(S.HouseWithoutLight, Tint(wall));
+		Same(S.HouseWithoutLight, Tint(brick));
+		Assert.Equal("Brick", brick.renderer.sharedMaterial.name);
 		Same(S.objectWithoutLight, Tint(ball));
 		Same(S.LightByDay, Tint(shelf));
 		Assert.Equal(ChangeLight.EMouvement.TurnOff, light.LightSt);

@@ -222,6 +222,25 @@ public class GardenTests : GameTest
 		Assert.Null(patch.GetObject(0));
 		Host.Run(0.2f);
 		Assert.NotNull(patch.GetObject(0));
+		// A watering cut short leaves the seed to grow on its own.
+		Pick(patch);
+		Host.Run(1f);
+		patch.SendMessage("ReciveWater");
+		patch.SendMessage("PlayerExit");
+		Host.Run(14.2f);
+		Assert.NotNull(patch.GetObject(0));
+	}
+
+	[Fact]
+	public void APatchOutsideAnyBlockGrowsAndAVegetableLetGoRightAfterPoppingStaysDraggable()
+	{
+		VegetablePoper patch = null;
+		Scene(() => { (patch = Patch()).transform.parent = null; });
+		GameObject veg = patch.GetObject(0);
+		Pull(veg, Vector3.up * 3);
+		TouchHost.Release();
+		Host.Step();
+		Assert.True(veg.GetComponent<IsDragDrop>().enabled);
 	}
 
 	/// <summary>A cloud 5 units up: drops 1 s after enabling, about ten a second, from a ring of three.</summary>

@@ -66,6 +66,13 @@ public class HouseTests : GameTest
 		Assert.Equal("HouseOutside", door.sortingLayerName);
 		Host.Run(1.5f);
 		Assert.Equal(1f, wall.renderer.sharedMaterial.color.a, 2);
+		// Disabled while open, it comes back closed with its front shown.
+		Tap(house.gameObject);
+		Host.Run(1f);
+		house.gameObject.SetActive(false);
+		house.gameObject.SetActive(true);
+		Host.Run(0.5f);
+		Assert.True(front.activeSelf && !detector.HouseOpen);
 	}
 
 	[Fact]
@@ -263,6 +270,22 @@ public class HouseTests : GameTest
 		Host.Run(0.5f);
 		Assert.Equal(still, item.transform.rotation);
 		Assert.Equal(open, oven.GetComponent<DoorOpen>().IsOpen);
+	}
+
+	[Fact]
+	public void AWashingMachineDisabledMidCycleStopsSpinningAndOpensOnTheNextTap()
+	{
+		Kitchen(typeof(DoorWahingMachine), null);
+		Store();
+		Host.Run(1f);
+		oven.SetActive(false);
+		oven.SetActive(true);
+		Quaternion still = item.transform.rotation;
+		Host.Run(0.5f);
+		Assert.Equal(still, item.transform.rotation);
+		Tap(oven);
+		Host.Step();
+		Assert.True(oven.GetComponent<DoorOpen>().IsOpen);
 	}
 
 	[Fact]

@@ -253,11 +253,15 @@ public class MiniGame2Tests : GameTest
 			Assert.Equal(target ? "Spoon" : "Untagged", a[i].tag);
 			Assert.Equal(target, Vector3.Distance(a[i].transform.position, b[i].transform.position) < 0.2f);
 			Assert.Equal(target, b[i].renderer.material.color == Color.grey);
+			// A wrong pick goes on orbiting its glass at its own distance.
+			if (!target) Assert.InRange(GameObject.FindGameObjectsWithTag("Fork").Min(g => Vector3.Distance(g.transform.position, a[i].transform.position)), 0.5f, 0.6f);
 		}
 		Assert.True(menu.audio.isPlaying && b.All(t => !t.renderer.enabled));
 		Quaternion turn = a.First(p => p.tag == "Spoon").transform.rotation;
 		Host.Step();
 		Assert.NotEqual(turn, a.First(p => p.tag == "Spoon").transform.rotation);
+		Host.Run(6.5f);
+		Assert.Equal(4, a.Count(p => p == null));
 	}
 
 	void Recipe()

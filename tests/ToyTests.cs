@@ -291,9 +291,10 @@ public class ToyTests : GameTest
 	[Fact]
 	public void CubesAlreadyStackedInOrderPopAGift()
 	{
+		GameObject late = null;
 		Host.Scene(() =>
 		{
-			foreach (float gap in new[] { 0.9f, 3f })
+			foreach (float gap in new[] { 0.9f, 3f, 0.8f })
 			{
 				GameObject[] c = new GameObject[3];
 				for (int i = 0; i < 3; i++)
@@ -304,12 +305,17 @@ public class ToyTests : GameTest
 				CheckCubes check = Make<CheckCubes>("Check");
 				for (int i = 0; i < 2; i++) Set(c[i].AddComponent<VerifyCubeOrder>(), "objectUpon", c[i + 1], "check", check.gameObject);
 				Set(check, "nbOfCubes", 3, "GiftDistributor", Distributor(gap * 10), "GiftStd", GiftPrefab(), "PresentList", new[] { Present("Robot") }, "GiftPaperList", new[] { Sp("Red") });
+				// The third stack's bottom cube is put in place during play.
+				if (gap < 0.9f) Off(late = c[0]);
 			}
 		});
 		Host.Frames(3);
 		Assert.Equal(1, Count("Gift"));
 		Assert.Equal(9f, GameObject.Find("Gift").transform.position.x);
 		Assert.Equal("Robot", Inside(GameObject.Find("Gift")).name);
+		late.SetActive(true);
+		Host.Frames(2);
+		Assert.Equal(2, Count("Gift"));
 	}
 
 	[Fact]

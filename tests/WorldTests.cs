@@ -360,6 +360,9 @@ public class WorldTests : GameTest
 		float x = Camera.main.transform.position.x;
 		Assert.True(x < 0);
 		TouchHost.Release();
+		Host.Frames(30);
+		float coast = Camera.main.rigidbody2D.velocity.x;
+		Assert.True(coast < 0);
 
 		TouchHost.Press(toy, Screen(toy.transform.position));
 		TouchHost.Move(new Vector2(990, 400));
@@ -368,8 +371,15 @@ public class WorldTests : GameTest
 		Assert.True(Camera.main.transform.position.x > x);
 		Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(1000, 400, 0)).x, toy.transform.position.x, 3);
 		TouchHost.Release();
+		edge.SendMessage("OnTriggerStay2D", Make("Pebble", typeof(BoxCollider2D)).collider2D);
 		x = Camera.main.transform.position.x;
 		Host.Step();
 		Assert.True(Camera.main.transform.position.x > x);
+		// The next swipe coasts as strongly as the first.
+		TouchHost.Press(scroller, new Vector2(500, 300));
+		TouchHost.Move(new Vector2(600, 300));
+		TouchHost.Release();
+		Host.Frames(30);
+		Assert.Equal(2 * coast, Camera.main.rigidbody2D.velocity.x, 3);
 	}
 }
