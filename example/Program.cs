@@ -1,4 +1,4 @@
-// Does the engine's part for job J05 (day and night) on the stand-ins: builds a small level with the
+// Does the engine's part for the day and night job on the stand-ins: builds a small level with the
 // game's own components, steps frames, taps the sun/moon switch and prints what changed.
 using System;
 using TouchScript;

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Day and night (J05), seasons (J06), room lights (J07) and their debug buttons (J45).</summary>
+/// <summary>Day and night, seasons, room lights and their debug buttons.</summary>
 public class DayNightTests : GameTest
 {
 	static GSeason S { get { return GSeason.Instance; } }
