@@ -227,11 +227,11 @@ public class BlockManager : MonoBehaviour
 
 		do
         {
-			float ot=Vector2.Distance(mInstances[min].transform.position, lastCameraPosition);
-            if (ot < distance)
+			float blockDistance=Vector2.Distance(mInstances[min].transform.position, lastCameraPosition);
+            if (blockDistance < distance)
             {
                 index = min;
-				distance=ot;
+				distance=blockDistance;
             }
 
             

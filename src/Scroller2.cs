@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Flick scroller: pan deltas feed a pending offset my_t that Update spends gradually, under a
+/// Flick scroller: pan deltas feed a pending offset that Update spends gradually, under a
 /// speed cap.
 /// </summary>
 [RequireComponent(typeof(TouchScript.Gestures.PanGesture))]
@@ -32,7 +32,7 @@ public class Scroller2 : MonoBehaviour
     {
         GetComponent<TouchScript.Gestures.PanGesture>().StateChanged += flickedHandler;
         MiniGameData.Instance.pScroller = this;
-        my_t = 0;
+        pendingOffset = 0;
     }
 	
     private void OnDisable()
@@ -58,24 +58,24 @@ public class Scroller2 : MonoBehaviour
     /// Pending camera distance, signed. OnEnable resets it to 0 so nothing left over plays on
     /// re-entry.
     /// </summary>
-    private float my_t = 1;
+    private float pendingOffset = 1;
     // Update is called once per frame
     private void Update ()
     {
         float vmax = 12f;
-	    // Speed ramps with what is left: my_t = 5 gives half of vMAX; 10 or more gives full vMAX.
-	    if (Mathf.Abs(my_t) > 10)
+	    // Speed ramps with what is left: pendingOffset = 5 gives half of vMAX; 10 or more gives full vMAX.
+	    if (Mathf.Abs(pendingOffset) > 10)
 	    {
 	        vmax = vMAX;
 	    }
         else
 	    {
-	        vmax = (Mathf.Abs(my_t) / 10) * vMAX;
+	        vmax = (Mathf.Abs(pendingOffset) / 10) * vMAX;
 	    }
 		
-        if (my_t < -0.005f || my_t > 0.005f)
+        if (pendingOffset < -0.005f || pendingOffset > 0.005f)
         {
-            float moveOffset = (vmax * Time.deltaTime * Math.Sign(my_t));
+            float moveOffset = (vmax * Time.deltaTime * Math.Sign(pendingOffset));
             // No frame moves more than 0.5 units, whatever the frame time.
             if (moveOffset > 0.5f)
             {
@@ -86,12 +86,12 @@ public class Scroller2 : MonoBehaviour
                 moveOffset = -0.5f;
             }
             // Stops the last step from overshooting past zero; it takes exactly what remains.
-            if (Math.Sign(my_t) != Math.Sign(my_t - moveOffset))
+            if (Math.Sign(pendingOffset) != Math.Sign(pendingOffset - moveOffset))
             {
-                moveOffset = my_t;
+                moveOffset = pendingOffset;
             }
             Camera.main.transform.position = new Vector3(Camera.main.transform.position.x + moveOffset, Camera.main.transform.position.y, Camera.main.transform.position.z);
-            my_t -= moveOffset;
+            pendingOffset -= moveOffset;
             bgMove.ChangePosX(-moveOffset);
 
             if (blocManager)
@@ -118,13 +118,13 @@ public class Scroller2 : MonoBehaviour
 
         // A small opposite swipe reverses the motion at one tenth of its strength. Otherwise
         // (at rest too) motion only builds while the backlog is under 5.
-        if (Mathf.Abs(diff) < 2 && my_t != 0 && Mathf.Sign(diff) != Mathf.Sign(my_t))
+        if (Mathf.Abs(diff) < 2 && pendingOffset != 0 && Mathf.Sign(diff) != Mathf.Sign(pendingOffset))
         {
-            my_t = (diff/10);
+            pendingOffset = (diff/10);
         }
-        else if (Mathf.Abs(my_t) < 5)
+        else if (Mathf.Abs(pendingOffset) < 5)
         {
-            my_t += diff;
+            pendingOffset += diff;
         }
 
     }

@@ -15,7 +15,7 @@ public class SetAnimationTouch : Touchable
     /// <summary>
     /// Toggled on every touch, even in trigger mode, so IsOpen still flips.
     /// </summary>
-    private bool val;
+    private bool isOpen;
 
     public bool isTrigger = true;
 
@@ -35,13 +35,13 @@ public class SetAnimationTouch : Touchable
     {
         get
         {
-            return (val);
+            return (isOpen);
         }
     }
 
     public override void OnTouch()
     {
-        val = !val;
+        isOpen = !isOpen;
         if (isTrigger)
         {
             pAnim.SetTrigger(nameAnimationTrigger);
@@ -49,7 +49,7 @@ public class SetAnimationTouch : Touchable
         else
         {
             // In bool mode the animator parameter follows the open state.
-            pAnim.SetBool(nameAnimationTrigger,val);
+            pAnim.SetBool(nameAnimationTrigger,isOpen);
         }
     }
 
@@ -69,7 +69,7 @@ public class SetAnimationTouch : Touchable
         {
             if (!isTrigger)
             {
-                pAnim.SetBool(nameAnimationTrigger, val);
+                pAnim.SetBool(nameAnimationTrigger, isOpen);
             }
         }
     }

@@ -236,7 +236,7 @@ public class VegetableElasticDrag : ExtendedTouchable
 
 			GetComponent<TouchScript.Behaviors.Transformer2D> ().enabled = true;
 
-			Transform t = gameObject.transform.FindChild("Follow");
+			Transform pFollow = gameObject.transform.FindChild("Follow");
 
 
 
@@ -248,8 +248,8 @@ public class VegetableElasticDrag : ExtendedTouchable
 				pDrag.enabled = true;
 			}
 
-			if(t != null)
-				t.gameObject.SetActive(true);
+			if(pFollow != null)
+				pFollow.gameObject.SetActive(true);
 
 			step = EStep.End;
 

@@ -147,7 +147,7 @@ public class placePlanet : MonoBehaviour
 
     public int  isPlanetOK()
     {
-        bool b = false;
+        bool isTarget = false;
 
         this.listePlanetARetourner = planetPlaced;
         // Finds the planet that was just touched through its temporary "Player" tag.
@@ -156,27 +156,27 @@ public class placePlanet : MonoBehaviour
         if(hit.name == this.listePlanetARetourner[0].name)
         {
             
-            b = true;
+            isTarget = true;
         }else if(hit.name == this.listePlanetARetourner[1].name)
         {
            
-            b = true;
+            isTarget = true;
         }
         else if (hit.name == this.listePlanetARetourner[2].name)
         {
            
-            b = true;
+            isTarget = true;
         }
         else if (hit.name == this.listePlanetARetourner[3].name)
         {
             
-            b = true;
+            isTarget = true;
         }
 
         // Returns 1 when the name matches one of the first 4 targets, and 0 otherwise.
-        if(b)
+        if(isTarget)
         {
-            b = false;
+            isTarget = false;
            return 1;
         }
         else
