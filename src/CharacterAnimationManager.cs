@@ -251,11 +251,11 @@ public class CharacterAnimationManager : MonoBehaviour
 
 					if ( LayerMask.LayerToName(gameObject.layer).Contains("Inside") )
 					{
-						FloorID = 1;
+						FloorID = (int)Floor.HouseInside;
 					}
 					else if ( hit.transform.name == "Mud" )
 					{
-						FloorID = 3;
+						FloorID = (int)Floor.Mud;
 					}
 
 					animator.SetInteger("FloorType", FloorID );
@@ -438,7 +438,7 @@ public class CharacterAnimationManager : MonoBehaviour
 
 		if ( currentHat != null )
 		{
-			currentHat.transform.transform.parent = transform.parent;
+			currentHat.transform.parent = transform.parent;
 			currentHat.SetActive(true);
 			currentHat.GetComponent<SpriteRenderer>().enabled = true;
 			currentHat.rigidbody2D.isKinematic = false;
@@ -555,8 +555,8 @@ public class CharacterAnimationManager : MonoBehaviour
 	{
 		bool doNotChange = false;
 
-		// Floor type 5 ignores all pickups.
-		if ( FloorID == 5 )
+		// Water ignores all pickups.
+		if ( FloorID == (int)Floor.Water )
 			return;
 
         // The trigger object is a child of the item, so the item is its parent.

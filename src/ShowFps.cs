@@ -41,7 +41,7 @@ public class ShowFps : MonoBehaviour {
 
 	IEnumerator UpdateFps()
 	{
-		yield return new WaitForSeconds(0.1f);
+		yield return new WaitForSeconds(time);
 		lastValue = count/(Time.time-pTime);
 		if(lastValue<minValue)
 		{
