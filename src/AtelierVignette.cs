@@ -27,7 +27,7 @@ public class AtelierVignette : MonoBehaviour {
 		for(int i =0; i < vignettes.Count; i++)
 		{
 			// Redimentionn√©
-			float scale = Mathf.Min(size.x, size.y) / Mathf.Max(vignettes[i].gameObject.renderer.bounds.max.x-vignettes[i].gameObject.renderer.bounds.min.x, vignettes[i].gameObject.renderer.bounds.max.y-vignettes[i].gameObject.renderer.bounds.min.y);
+			float scale = Mathf.Min(size.x, size.y) / Mathf.Max(vignettes[i].renderer.bounds.max.x-vignettes[i].renderer.bounds.min.x, vignettes[i].renderer.bounds.max.y-vignettes[i].renderer.bounds.min.y);
 			vignettes[i].transform.localScale = vignettes[i].transform.localScale * scale;
 			
 			// Replac√©

@@ -23,7 +23,7 @@ public class ScreenCapButton : Touchable {
 	public override void OnTouch(){
 		
 		gameObject.audio.Play();
-		cam.GetComponent<Camera>().enabled =true;
+		cam.enabled =true;
 		flash.enabled =true;
 		
 		takeShot = true;

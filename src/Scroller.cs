@@ -128,7 +128,7 @@ public class Scroller : MonoBehaviour
                 Camera.main.transform.position = end;
                 // Blocks that have moved past MaxX are dropped from the list, so OnDestroy no
                 // longer owns them.
-                int removeCount = mInstances.RemoveAll(go => 
+                mInstances.RemoveAll(go => 
                     {
                         if (go.transform.position.x > MaxX)
                         {

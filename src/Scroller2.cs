@@ -108,7 +108,6 @@ public class Scroller2 : MonoBehaviour
 
     public void ChangeCameraPosX(float diff)
     {
-        Vector3 prev = previousCameraPosition;
         previousCameraPosition = Camera.main.transform.position;
         // A nudge below 0.2 is raised by 0.2 in its own direction, so 0.1 becomes 0.3.
         if (Mathf.Abs(diff) < 0.2f)
