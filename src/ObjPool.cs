@@ -55,9 +55,8 @@ public class ObjPool : MonoBehaviour
 
             if (pooledObject.obj.name == objToEnable || enableLess)
             {
-                var ec = objects[i];
                 // Only x and y follow the requested position. The instance keeps its own z.
-                if (ec.enableOnObj)
+                if (pooledObject.enableOnObj)
                     inst[i][index[i]].obj.transform.position = new Vector3(pos.x, pos.y, inst[i][index[i]].obj.transform.position.z);
                 inst[i][index[i]].obj.SetActive(true);
                 // Cycles through the instances, for example with instNb 3 the index goes 0,1,2,0.
