@@ -209,7 +209,7 @@ public class MiniGameLauncherTouch : ExtendedTouchable
             {
                 Instantiate(spawnerFX, popPosition.position, spawnerFX.transform.rotation);
             }
-            GameObject temp = (GameObject)Instantiate(objectToEnable[(int)MiniGameData.Instance.pDatas[index]], popPosition.position, objectToEnable[(int)MiniGameData.Instance.pDatas[index]].transform.rotation);
+            GameObject spawned = (GameObject)Instantiate(objectToEnable[(int)MiniGameData.Instance.pDatas[index]], popPosition.position, objectToEnable[(int)MiniGameData.Instance.pDatas[index]].transform.rotation);
             // Change layer reference
             Transform parent = gameObject.transform;
           
@@ -217,8 +217,8 @@ public class MiniGameLauncherTouch : ExtendedTouchable
            if(LayerMask.LayerToName(gameObject.layer).Contains("Inside") == true)
             {
 
-                temp.GetComponent<OrderMe>().DelayLayer("ObjetsInside");
-				temp.layer = LayerMask.NameToLayer("ObjetsInside");
+                spawned.GetComponent<OrderMe>().DelayLayer("ObjetsInside");
+				spawned.layer = LayerMask.NameToLayer("ObjetsInside");
 
             }
            // Walks up to the nearest NightByBlocks ancestor so the new object is registered with
@@ -226,17 +226,17 @@ public class MiniGameLauncherTouch : ExtendedTouchable
            while (parent != null && parent.GetComponent<NightByBlocks>() == null)
                parent = parent.transform.parent;
            if (parent)
-               parent.GetComponent<NightByBlocks>().AddObject(temp);
+               parent.GetComponent<NightByBlocks>().AddObject(spawned);
 
-           temp.SetActive(true);
+           spawned.SetActive(true);
 
            // Removes the 7 characters of the "(Clone)" suffix that Instantiate adds, so HaveObj
            // can match the name against the prefab name.
-           temp.name = temp.name.Substring(0, temp.name.Length - 7);
+           spawned.name = spawned.name.Substring(0, spawned.name.Length - 7);
 
-            instObj.Add(temp);
+            instObj.Add(spawned);
             if (objScript != null)
-                objScript.TriggerBack(temp, true);
+                objScript.TriggerBack(spawned, true);
         }
         
         // pDatas is cleared after spawning, so the values are read only once.

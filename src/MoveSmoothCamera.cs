@@ -31,14 +31,14 @@ public class MoveSmoothCamera : MonoBehaviour {
     /// </summary>
     void OnTriggerStay2D(Collider2D other)
     {
-        SimplePanGesture temp = other.gameObject.GetComponent<SimplePanGesture>();
-        if (temp != null && temp.State == Gesture.GestureState.Changed)
+        SimplePanGesture pan = other.gameObject.GetComponent<SimplePanGesture>();
+        if (pan != null && pan.State == Gesture.GestureState.Changed)
         {
             // Pushes the camera and moves the dragged object under the finger so it does not slide
             // off screen.
             v = 5f * Time.deltaTime * (sens ? 1 : -1);
             Camera.main.transform.position = new Vector3(Camera.main.transform.position.x + v, Camera.main.transform.position.y, Camera.main.transform.position.z);
-            Vector3 pStartWorldPos = Camera.main.ScreenToWorldPoint(temp.ScreenPosition);
+            Vector3 pStartWorldPos = Camera.main.ScreenToWorldPoint(pan.ScreenPosition);
             pStartWorldPos.z = other.gameObject.transform.position.z;
             other.gameObject.transform.position = pStartWorldPos;
         }

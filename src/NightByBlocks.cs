@@ -123,20 +123,20 @@ public class NightByBlocks : MonoBehaviour
             {
                 // Colour key with 0 to 100 per channel after the material's name, for example r=0.5,
                 // g=0.25, b=1 gives 50 + 2525 + 1020100 = 1022675.
-                string color = pRoot.renderer.sharedMaterial.name + "/" + ((int)(pColorTarget.r * 100) + ((int)(pColorTarget.g * 100)) * 101 + ((int)(pColorTarget.b * 100)) * 10201);
+                string key = pRoot.renderer.sharedMaterial.name + "/" + ((int)(pColorTarget.r * 100) + ((int)(pColorTarget.g * 100)) * 101 + ((int)(pColorTarget.b * 100)) * 10201);
                 if (colorData == null)
                 {
                     colorData = new Dictionary<string, Material>();
                 }
-                if (!colorData.ContainsKey(color))
+                if (!colorData.ContainsKey(key))
                 {
                     // The cached material copies the first renderer with that material asking for
                     // that colour; the copy keeps the material's name.
                     Material mat = new Material(pRoot.renderer.sharedMaterial);
                     mat.color = pColorTarget;
-                    colorData.Add(color, mat);
+                    colorData.Add(key, mat);
                 }
-                pRoot.renderer.sharedMaterial = colorData[color];
+                pRoot.renderer.sharedMaterial = colorData[key];
             }
         }
         foreach (Transform child in pRoot.transform)

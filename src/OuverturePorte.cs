@@ -3,30 +3,30 @@ using UnityEngine;
 
 public class OuverturePorte : MonoBehaviour
 {
-	EnableFront script;
-	SetAnimationTouch script2;
+	EnableFront enableFront;
+	SetAnimationTouch animationTouch;
 
 	void Awake()
 	{
-		script = transform.parent.GetComponentInChildren<EnableFront>();
+		enableFront = transform.parent.GetComponentInChildren<EnableFront>();
 	}
 
 	public void OnEnable()
 	{
 		if (gameObject.animation.IsPlaying ("Door_Closed")) 
 		{
-			script.enable ();
-			if(script2 = gameObject.GetComponent<SetAnimationTouch>())
+			enableFront.enable ();
+			if(animationTouch = gameObject.GetComponent<SetAnimationTouch>())
 			{
-				script2.OnTouch();
+				animationTouch.OnTouch();
 			}
 		}
 		else
 		{
-			script.disable ();
-			if(script2 = gameObject.GetComponent<SetAnimationTouch>())
+			enableFront.disable ();
+			if(animationTouch = gameObject.GetComponent<SetAnimationTouch>())
 			{
-				script2.OnTouch();
+				animationTouch.OnTouch();
 			}
 		}
 	}

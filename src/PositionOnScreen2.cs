@@ -62,10 +62,10 @@ public class PositionOnScreen2 : MonoBehaviour
 
         // With RIGHT alignment the centre moves left by half the width, so the right edge lands on
         // the point.
-        Vector3 spriteObjRenderer = Camera.main.ViewportToWorldPoint(posScreen) + AlignedWithSprite / 2;
+        Vector3 targetPos = Camera.main.ViewportToWorldPoint(posScreen) + AlignedWithSprite / 2;
         // The object keeps its own depth and only x and y come from the screen point.
-        spriteObjRenderer.z = gameObject.transform.position.z;
-        transform.position = spriteObjRenderer;
+        targetPos.z = gameObject.transform.position.z;
+        transform.position = targetPos;
     }
 
 }
