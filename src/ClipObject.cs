@@ -57,9 +57,7 @@ public class ClipObject : MonoBehaviour
 				}
 				
 				
-				float z= center.z;
-				float x = center.x;
-				pGO.transform.position = new Vector3(x,y,z);
+				pGO.transform.position = new Vector3(center.x,y,center.z);
 				pGO.rigidbody2D.isKinematic = true;
 			}
 		}

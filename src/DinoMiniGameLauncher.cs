@@ -40,8 +40,7 @@ public class DinoMiniGameLauncher : MonoBehaviour {
 	public void ChallengeComplet()
 	{
 		// Entry 0 is the character; the letter mini-game appends the addressee code after it.
-		int i = (int) MiniGameData.Instance.pDatas[1];
-		destinataire = i; //data du nuage reçu et on le donne à la boite aux lettres.
+		destinataire = (int) MiniGameData.Instance.pDatas[1]; //data du nuage reçu et on le donne à la boite aux lettres.
 		mailbox.friendLetter = 1;
 
 		 StartCoroutine ( Spawner());

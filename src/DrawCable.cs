@@ -61,7 +61,7 @@ public class DrawCable : MonoBehaviour
         {
             pointsList.Add(brushPos);
             line.SetVertexCount(pointsList.Count);
-            line.SetPosition(pointsList.Count - 1, (Vector3)pointsList[pointsList.Count - 1]);
+            line.SetPosition(pointsList.Count - 1, pointsList[pointsList.Count - 1]);
             line.renderer.sortingLayerName = "Background";
         }
     }

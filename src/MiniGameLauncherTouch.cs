@@ -224,7 +224,7 @@ public class MiniGameLauncherTouch : ExtendedTouchable
            // Walks up to the nearest NightByBlocks ancestor so the new object is registered with
            // its block.
            while (parent != null && parent.GetComponent<NightByBlocks>() == null)
-               parent = parent.transform.parent;
+               parent = parent.parent;
            if (parent)
                parent.GetComponent<NightByBlocks>().AddObject(spawned);
 
