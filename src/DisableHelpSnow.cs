@@ -6,11 +6,11 @@ public class DisableHelpSnow : Touchable {
 	
 	[SerializeField] GameObject[] spriteToDisable;
 	
-	bool firstTime = false;
+	bool touchedOnce = false;
 	public override void OnTouch() {
 		
 		// Help sprites are hidden on the first touch only.
-		if(!firstTime){
+		if(!touchedOnce){
 			
 			for(int a = 0; a< spriteToDisable.Length; a++)
 			{
@@ -20,7 +20,7 @@ public class DisableHelpSnow : Touchable {
 			
 			
 		}
-		firstTime = true;
+		touchedOnce = true;
 	}
 	
 	

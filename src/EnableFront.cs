@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EnableFront : MonoBehaviour {
 
-    SetAnimationTouch script2;
+    SetAnimationTouch animationTouch;
 
     public void disable()
     {
@@ -26,10 +26,10 @@ public class EnableFront : MonoBehaviour {
             
             // This is an assignment, not a comparison: it stores the component and tests it
             // through Unity's implicit bool conversion.
-            if (script2 = other.gameObject.GetComponent<SetAnimationTouch>())
+            if (animationTouch = other.gameObject.GetComponent<SetAnimationTouch>())
             {
 
-                script2.OnTouch();
+                animationTouch.OnTouch();
                 
             }
         }
@@ -38,9 +38,9 @@ public class EnableFront : MonoBehaviour {
             if (GetComponent<MeshRenderer>() != null)
                 GetComponent<MeshRenderer>().enabled = false;
 
-            if (script2 = other.gameObject.GetComponent<SetAnimationTouch>())
+            if (animationTouch = other.gameObject.GetComponent<SetAnimationTouch>())
             {
-                script2.OnTouch();
+                animationTouch.OnTouch();
                 
             }
             

@@ -63,12 +63,12 @@ public class FlagMover : MonoBehaviour {
 	//the transition between up and down position is smooth, we have to use the LateUpdate
 	void LateUpdate () {
 		//calc the rotation of the vol
-		float tmpRotate = rotate.GetRotation();
+		float helmRotation = rotate.GetRotation();
 
 		// A zero rotation means the helm is still; the moving sound stops but the stuck sound may
 		// finish.
-		if (tmpRotate != 0){
-			AdjustHeight(tmpRotate);
+		if (helmRotation != 0){
+			AdjustHeight(helmRotation);
 			
 			//system for sound music
 			if ((!src.isPlaying || stuck)  && flagNewPos.x != posUp.position.x && flagNewPos.x != posDown.position.x){
@@ -79,7 +79,7 @@ public class FlagMover : MonoBehaviour {
 				src.Play();
 				rotate.LockRotation(RotateHelm.e_move.NONE);
 			}else if ((!src.isPlaying || !stuck) && (flagNewPos.x == posUp.position.x || flagNewPos.x == posDown.position.x)){
-				if (tmpRotate < 0)
+				if (helmRotation < 0)
 					rotate.LockRotation(RotateHelm.e_move.LEFT);
 				else
 					rotate.LockRotation(RotateHelm.e_move.RIGHT);

@@ -14,71 +14,71 @@ public class FoodTransformer : MonoBehaviour
     public void MagicFoodTransformer( ref GameObject pObj)
     {
 
-        GameObject pTemp = null;
+        GameObject pPrefab = null;
         // Objects without a Food tag, and unmatched foods, become entry 24, so aliments needs at
         // least 25 entries.
         if (!pObj.tag.Contains("Food"))
         {
-            pTemp = aliments[24];
+            pPrefab = aliments[24];
         }
         else if (pObj.name.Contains("Pinapple"))
-            pTemp = aliments[0];
+            pPrefab = aliments[0];
         else if (pObj.name.Contains("Banana"))
-            pTemp = aliments[1];
+            pPrefab = aliments[1];
         else if (pObj.name.Contains("Cheese"))
-            pTemp = aliments[2];
+            pPrefab = aliments[2];
         else if (pObj.name.Contains("Chocolate"))
-            pTemp = aliments[3];
+            pPrefab = aliments[3];
         else if (pObj.name.Contains("Lemon"))
-            pTemp = aliments[4];
+            pPrefab = aliments[4];
         else if (pObj.name.Contains("Nut"))
-            pTemp = aliments[5];
+            pPrefab = aliments[5];
         else if (pObj.name.Contains("Orange"))
-            pTemp = aliments[6];
+            pPrefab = aliments[6];
         else if (pObj.name.Contains("Pear"))
-            pTemp = aliments[7];
+            pPrefab = aliments[7];
         else if (pObj.name.Contains("Strawberry"))
-            pTemp = aliments[8];
+            pPrefab = aliments[8];
         else if (pObj.name.Contains("Watermelon"))
-            pTemp = aliments[9];
+            pPrefab = aliments[9];
         else if (pObj.name.Contains("Potato"))
-            pTemp = aliments[10];
+            pPrefab = aliments[10];
         else if (pObj.name.Contains("Bread_C"))
-            pTemp = aliments[11];
+            pPrefab = aliments[11];
         else if (pObj.name.Contains("Bread_A"))
-            pTemp = aliments[12];
+            pPrefab = aliments[12];
         else if (pObj.name.Contains("Cabbage") || pObj.name.Contains("Leek"))
-            pTemp = aliments[13];
+            pPrefab = aliments[13];
         else if (pObj.name.Contains("Pumpkin"))
-            pTemp = aliments[14];
+            pPrefab = aliments[14];
         else if (pObj.name.Contains("Turnip"))
-            pTemp = aliments[15];
+            pPrefab = aliments[15];
         else if (pObj.name.Contains("Apple"))
-            pTemp = aliments[16];
+            pPrefab = aliments[16];
         else if (pObj.name.Contains("Mushroom"))
-            pTemp = aliments[17];
+            pPrefab = aliments[17];
         else if (pObj.name.Contains("Tomato"))
-            pTemp = aliments[18];
+            pPrefab = aliments[18];
         else if (pObj.name.Contains("Corn"))
-            pTemp = aliments[19];
+            pPrefab = aliments[19];
         else if (pObj.name.Contains("Brocoli"))
-            pTemp = aliments[20];
+            pPrefab = aliments[20];
         else if (pObj.name.Contains("Carrot"))
-            pTemp = aliments[21];
+            pPrefab = aliments[21];
         else if (pObj.name.Contains("Eggplant"))
-            pTemp = aliments[22];
+            pPrefab = aliments[22];
         else if (pObj.name.Contains("Bread_B"))
-            pTemp = aliments[23];
+            pPrefab = aliments[23];
         else if (pObj.name.Contains("Pooh_Beurk"))
-            pTemp = aliments[24];
+            pPrefab = aliments[24];
 		else
 		{
-			pTemp = aliments[24];
+			pPrefab = aliments[24];
 		}
         // The object must carry ObjectAttach, and its currentBlock must be set.
-        LightDetector temp = pObj.GetComponent<ObjectAttach>().Room;
-        if (temp != null)
-            temp.Release(pObj);
+        LightDetector lightRoom = pObj.GetComponent<ObjectAttach>().Room;
+        if (lightRoom != null)
+            lightRoom.Release(pObj);
 
         // The room is read before destroying the object so the replacement can be added to it.
         NightByBlocks room = pObj.GetComponent<ObjectAttach>().currentBlock;
@@ -86,7 +86,7 @@ public class FoodTransformer : MonoBehaviour
         pRangement.Release(pObj);
         // Destroyed immediately so it is out of the scene before the new object registers.
         DestroyImmediate(pObj);
-        pObj = Instantiate(pTemp) as GameObject;
+        pObj = Instantiate(pPrefab) as GameObject;
         // Removes the clone suffix. For "Banana(Clone)" this gives "Banana"; a name without a
         // parenthesis would make Substring throw.
         pObj.name = pObj.name.Substring(0, pObj.name.IndexOf('('));

@@ -46,12 +46,12 @@ public static class GameObjectExtensions {
         }
         foreach (Transform child in obj.transform)
         {
-            string id = string.Empty;
+            string layerName = string.Empty;
             // An empty result means that subtree has no renderer, so the search moves to the next
             // child.
-            if ((id = GetSortingLayerRecursive(child.gameObject)) != string.Empty)
+            if ((layerName = GetSortingLayerRecursive(child.gameObject)) != string.Empty)
             {
-                return id;
+                return layerName;
             }
         }
         return string.Empty;

@@ -21,7 +21,7 @@ public class Jetable : MonoBehaviour
 		{
 			pSpawnPos = this.Spot.transform.position;
 		}
-		GameObject pMask = Instantiate(this.gameObject, pSpawnPos, this.gameObject.transform.rotation) as GameObject;
-		pMask.SetActive(true);
+		GameObject pCopy = Instantiate(this.gameObject, pSpawnPos, this.gameObject.transform.rotation) as GameObject;
+		pCopy.SetActive(true);
 	}
 }
