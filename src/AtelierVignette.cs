@@ -26,14 +26,14 @@ public class AtelierVignette : MonoBehaviour {
 	void Start () {
 		for(int i =0; i < vignettes.Count; i++)
 		{
-			// Redimentionn√©
+			// Redimentionné
 			float scale = Mathf.Min(size.x, size.y) / Mathf.Max(vignettes[i].renderer.bounds.max.x-vignettes[i].renderer.bounds.min.x, vignettes[i].renderer.bounds.max.y-vignettes[i].renderer.bounds.min.y);
 			vignettes[i].transform.localScale = vignettes[i].transform.localScale * scale;
 			
-			// Replac√©
+			// Replacé
 			vignettes[i].transform.position = new Vector3(posVignettes[i].x , posVignettes[i].y, vignettes[i].transform.position.z);
 			
-			// G√©n√™re la copie
+			// Génêre la copie
 			copy.Insert(i,(GameObject)Instantiate(vignettes[i], vignettes[i].transform.position, vignettes[i].transform.rotation));
 			
 		}
@@ -41,7 +41,7 @@ public class AtelierVignette : MonoBehaviour {
 	
 	void Update()
 	{
-		// Replace vignette si elle est √©loign√©e
+		// Replace vignette si elle est éloignée
 		for(int i = 0; i < copy.Count; i++)
 		    {
 			// Copies not being dragged snap back to their slot, keeping their own z.
@@ -72,7 +72,7 @@ public class AtelierVignette : MonoBehaviour {
 			// left empty.
 			int index = copy.IndexOf(other.gameObject);
 			copy.RemoveAt(index);
-			// Alors on en g√®n√®re une autre
+			// Alors on en gènère une autre
 			copy.Insert(index,(GameObject)Instantiate(vignettes[index], vignettes[index].transform.position, vignettes[index].transform.rotation));
 		}
 	}

@@ -9,7 +9,7 @@ public class CharacterInteraction : MonoBehaviour
 {
 	public Transform positionOfEvent;
 
-	// id car ÃÂ   tout moment le character a pu setparent vers un autre endroit par facile de suite
+	// id car à tout moment le character a pu setparent vers un autre endroit par facile de suite
 	public Transform Character 
 	{
 		get
@@ -129,7 +129,7 @@ public class CharacterInteraction : MonoBehaviour
 		// Parenting makes the character follow this object until CharacterLeaved puts it back
 		// under its current block.
 		pChar.transform.parent = transform;
-		// desactiver le collider pour ne pas permettre la sÃÂ©lection du char
+		// desactiver le collider pour ne pas permettre la sélection du char
 		collider2D.enabled = false;
 
 		// The with-stuff message replaces the plain enter message; only one of the two is ever

@@ -6,7 +6,7 @@ using System.IO;
 /// </summary>
 public class DestroyXml : MonoBehaviour {
 
-	//supprime tous les fichiers du Dossier Saves Ã  la fermeture du jeu.
+	//supprime tous les fichiers du Dossier Saves à la fermeture du jeu.
 	private void OnApplicationQuit(){
 
 		
